@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class BeginStandardMenu : Menu {
+	public GameObject btnBack;
+	public GameObject btnComputer;
+	public GameObject btnHuman;
+
+	protected override void OnOpenMenu() {
+	}
+
+	protected override void OnCloseMenu() {
+		Destroy(gameObject);
+	}
+
+	void Awake() {
+	}
+
+	public void OnMenuButtonSelect(GameObject buttonObject) {
+		if(buttonObject.Equals(btnBack)) {
+			//go back to main screen
+			MenuManager.Instance.GoToMenu(EMenuType.Main);
+		} else if(buttonObject.Equals(btnComputer)) {
+			//start battle with computer
+			Debug.LogWarning("Playing computer, but there is no AI yet");
+			ViewManager.Instance.GoToView(EViewName.Battle, 10.0f);
+		} else if(buttonObject.Equals(btnHuman)) {
+			//start battle with human
+			Debug.LogWarning("Playing human, but only by default");
+			ViewManager.Instance.GoToView(EViewName.Battle, 10.0f);
+		} else {
+			Debug.LogError(this.gameObject.name + " did not recognize " + buttonObject.name);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+/*
+ * Front gate view whose enter, per-frame and exit hooks are all empty.
+ */
+using UnityEngine;
+
+public class FrontGateView : View
+{
+    protected override void OnEnterView() {
+    }
+
+    protected override void OnProcessView() {
+    }
+
+    protected override void OnExitView() {
+    }
+}
