@@ -1,0 +1,2 @@
+// A stand-in for the Unity engine.
+namespace UnityEngine { }
