@@ -36,7 +36,7 @@ public class CP_Pawn : ChessPiece {
                 }
 
                 // check two forward movement if Pawn has not moved
-                if (!hasMoved && upUpBoardCoordinates.AreValid() && IsTileNormal(upUpBoardCoordinates) && !BattleData.Instance.IsChessPieceAtCoordinates(upUpBoardCoordinates)) {
+                if (!hasMoved && IsTileNormal(upBoardCoordinates) && upUpBoardCoordinates.AreValid() && IsTileNormal(upUpBoardCoordinates) && !BattleData.Instance.IsChessPieceAtCoordinates(upUpBoardCoordinates)) {
                     BattleAction battleAction = new BattleAction(this);
                     battleAction.SetMoveData(upUpBoardCoordinates);
                     actionList.Add(battleAction);
