@@ -18,7 +18,7 @@ public class BattleHudMessage : MonoBehaviour {
 		return isFinished;
 	}
 
-	public void OnMenuButtonSelect(GameObject buttonObject) {
+	public void OnButtonTap(GameObject buttonObject) {
 		if(buttonObject == btnNext) {
 			GoToMessageOffset(1);
 		} else if(buttonObject == btnPrev) {

@@ -15,7 +15,7 @@ public class BeginStandardMenu : Menu {
 	void Awake() {
 	}
 
-	public void OnMenuButtonSelect(GameObject buttonObject) {
+	public void OnButtonTap(GameObject buttonObject) {
 		if(buttonObject.Equals(btnBack)) {
 			//go back to main screen
 			MenuManager.Instance.GoToMenu(EMenuType.Main);
@@ -23,10 +23,16 @@ public class BeginStandardMenu : Menu {
 			//start battle with computer
 			Debug.LogWarning("Playing computer, but there is no AI yet");
 			ViewManager.Instance.GoToView(EViewName.Battle, 10.0f);
+			App.Instance.SetStandardChess();
+			App.Instance.commanderPersona = ECommanderPersona.Computer;
+			MenuManager.Instance.GoToMenu(EMenuType.BoardSetup);
 		} else if(buttonObject.Equals(btnHuman)) {
 			//start battle with human
 			Debug.LogWarning("Playing human, but only by default");
 			ViewManager.Instance.GoToView(EViewName.Battle, 10.0f);
+			App.Instance.SetStandardChess();
+			App.Instance.commanderPersona = ECommanderPersona.Human;
+			MenuManager.Instance.GoToMenu(EMenuType.BoardSetup);
 		} else {
 			Debug.LogError(this.gameObject.name + " did not recognize " + buttonObject.name);
 		}

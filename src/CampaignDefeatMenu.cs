@@ -38,7 +38,7 @@ public class CampaignDefeatMenu : Menu {
 	private Vector3[] ringEndPositions;
 	private Vector3[] coinEndScales;
 
-	public void OnMenuButtonSelect( GameObject buttonObject )
+	public void OnButtonTap( GameObject buttonObject )
 	{
 		if (isFadingOut)
 			return;

@@ -71,7 +71,7 @@ public class CampaignVictoryMenu : Menu
 		}
 	}
 
-	public void OnMenuButtonSelect( GameObject buttonObject )
+	public void OnButtonTap( GameObject buttonObject )
 	{
 		if (buttonObject.Equals(btnContinue) && !isFadingOut)
 		{

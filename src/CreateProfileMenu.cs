@@ -20,7 +20,7 @@ public class CreateProfileMenu : Menu {
 	private string playerName				= string.Empty;
 	private ProfileData profileData;
 
-	public void OnMenuButtonSelect(GameObject buttonObject) {
+	public void OnButtonTap(GameObject buttonObject) {
 		if (buttonObject.Equals(btnBack)) {
 			MenuManager.Instance.GoToMenu(EMenuType.Main);
 		} else if (buttonObject.Equals(btnDeselectName)) {

@@ -7,6 +7,7 @@ using UnityEngine;
 public enum EBattleActionType
 {
     Undefined = 0,
+    None = Undefined,
 
     // Display options depending on the tile category
     CaptureOption,

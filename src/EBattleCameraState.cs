@@ -11,5 +11,6 @@ public enum EBattleCameraState
     Pan,
     AutoAdjust,
     AutoOrbit,
+    Battle,
     TransitionToBattle
 }

@@ -110,6 +110,7 @@ public class ScenarioData
                     {
                         bool value = false;
                         Boolean.TryParse(line.ToLower(), out value);
+                        player2GoesFirst = value;
                     }
                     break;
                 case 10:

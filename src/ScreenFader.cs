@@ -32,7 +32,7 @@ public class ScreenFader : MonoBehaviour {
         Fade(duration);
     }
 
-    public void FadeOutToColor(Color targetColor, float duration) {
+    public void FadeOutToColor(Color targetColor, float duration = 1.0f) {
         beginColor = new Color(targetColor.r, targetColor.g, targetColor.b, 0.0f);
         endColor = new Color(targetColor.r, targetColor.g, targetColor.b, 1.0f);
         isFadingIn = false;

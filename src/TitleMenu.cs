@@ -57,7 +57,7 @@ public class TitleMenu : Menu
 
 
     // Respond to HUD buttons
-    public void OnMenuButtonSelect(GameObject buttonObject)
+    public void OnButtonTap(GameObject buttonObject)
     {
         if (buttonObject.Equals(this.btnBegin))
         {
