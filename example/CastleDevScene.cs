@@ -19,12 +19,9 @@ public static class CastleDevScene
     static Material blank;
     static GameObject iconPrefab;
 
-    /// <summary>Starts afresh, registers the scene and loads it. The objects of an earlier load first
-    /// leave as Unity unloads a scene (OnDisable, OnDestroy), so no static event keeps them.</summary>
+    /// <summary>Starts afresh, registers the scene and loads it.</summary>
     public static void Load(bool isDemo = false)
     {
-        SceneManager.RegisterScene("Unloaded", () => { });
-        SceneManager.LoadScene("Unloaded", LoadSceneMode.Single);
         Host.Reset();
         IsDemo = isDemo;
         SceneManager.RegisterScene(Name, Build);

@@ -29,6 +29,8 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (GameObject go in objects.ToArray())
+                if (!go.destroyed && go.transform.parent == null) LifeCycle.DestroyNow(go);
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
