@@ -27,11 +27,7 @@ public class BattleHudMessage : MonoBehaviour {
 	}
 
 	public void SetVisible(bool isVisible) {
-		Transform[] childrenToHide = GetComponentsInChildren<Transform>();
-
-		foreach (Transform childTransform in childrenToHide) {
-			childTransform.gameObject.SetActive(isVisible);
-		}
+		gameObject.SetActive(isVisible);
 	}
 
 	public void ShowMessage(string message) {

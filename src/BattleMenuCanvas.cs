@@ -190,7 +190,7 @@ public class BattleMenuCanvas : Menu {
 				buttons[i].gameObject.SetActive(isActive && isBattleActive);
 			} else {
 				buttons[i].gameObject.SetActive(isActive);
-				if (buttons[i].buttonOption == EBattleMenuOption.Start && isBattleActive) {
+				if (isActive && buttons[i].buttonOption == EBattleMenuOption.Start && isBattleActive) {
 					buttons[i].gameObject.GetComponentInChildren<Text>().text = "RESTART";
 				}
 			}

@@ -1,7 +1,0 @@
-using Xunit;
-
-public class EngineTests
-{
-    [Fact]
-    public void SolutionBuilds() { Assert.True(true); }
-}
