@@ -29,6 +29,7 @@ public class App : MonoBehaviour
     {
         if (Instance)
         {
+            Instance.Invoke("Start", 0f);
             Destroy(gameObject);
         }
         else

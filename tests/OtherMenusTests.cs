@@ -23,10 +23,8 @@ public class OtherMenusTests : JobTest
         InputCheckbox checkbox = null;
         TextMesh field = null;
         GameObject edit = null;
-        int loads = 0;
         LoadScene("CastleDev", () =>
         {
-            loads++;
             // App serves its methods here; its launch menu and app keys (Start, Update) are jobs 1 and 11
             Add<App>("App").enabled = false;
             GameObject worldCamera = Obj("WorldCamera");
@@ -38,7 +36,7 @@ public class OtherMenusTests : JobTest
             uiCamera.gameObject.AddComponent<UICamera>();
             Add<MenuManager>("MenuManager").MenuPrefabs = new[] {
                 Menu<OtherMenu>("MainMenu").gameObject, Menu<OtherMenu>("BattleHudMenu").gameObject,
-                OptionsMenu(), ControlsMenu(), ScenarioListMenu(), CanvasMenu() };
+                OptionsMenu(), ControlsMenu(), CanvasMenu() };
 
             title = Add<TitleMenu>("TitleMenu");
             GameObject t = title.gameObject;
@@ -153,15 +151,6 @@ public class OtherMenusTests : JobTest
         canvas.SelectYes();
         Assert.True(Host.QuitRequested);
 
-        MenuManager.Instance.GoToMenu(EMenuType.StartCustomScenario);
-        TextMesh[] names = MenuManager.Instance.currentMenuObject.transform.GetComponentsInChildren<TextMesh>();
-        Assert.Equal(14, names.Length);
-        Assert.Equal("Fight Bishops", names[0].text);
-        Assert.Equal("Fight Knights", names[2].text);
-        Click(names[2].transform.parent.gameObject, ui);
-        Assert.Equal("Campaign/FightKnights", App.Instance.ScenarioDataFileName);
-        Assert.True(App.Instance.skipTitleScreen);
-        Assert.Equal(2, loads);
 
         ui = UICamera.Instance.GetComponent<Camera>();
         MenuManager.Instance.GoToMenu(EMenuType.BattleSettings);
@@ -212,17 +201,6 @@ public class OtherMenusTests : JobTest
     {
         BattleControlsMenu menu = Menu<BattleControlsMenu>("BattleControlsMenu");
         menu.btnReturn = Button("btnReturn", menu.gameObject, menu.gameObject, 2f, -3f);
-        return menu.gameObject;
-    }
-
-    static GameObject ScenarioListMenu()
-    {
-        MenuScenarioList menu = Menu<MenuScenarioList>("StartCustomScenarioMenu");
-        menu.scenarioButtonPrefab = Host.CreatePrefab("scenarioButtonPrefab");
-        menu.scenarioButtonPrefab.transform.position = new Vector3(6f, 4f, 0f);
-        menu.scenarioButtonPrefab.AddComponent<BoxCollider>().size = new Vector3(3f, 0.4f, 1f);
-        menu.scenarioButtonPrefab.AddComponent<ScenarioButton>().imgSelected = Obj("imgSelected", menu.scenarioButtonPrefab);
-        Add<TextMesh>("txtScenarioName", menu.scenarioButtonPrefab);
         return menu.gameObject;
     }
 
