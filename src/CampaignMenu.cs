@@ -96,6 +96,7 @@ public class CampaignMenu : Menu
 
 		else if (buttonObject.Equals(btnPlay)){
 			btnPlay.GetComponent<WorldButton>().SetSelected(true);
+			App.Instance.commanderPersona = ECommanderPersona.Computer;
 			MenuManager.Instance.GoToMenu(EMenuType.BoardSetup);
 		}
 		else {
