@@ -46,7 +46,6 @@ public class BS_WaitForComputerBattleAction : BattleFiniteState {
 
 				if ( topScoredBattleActions.Count < 3 ) {
 					topScoredBattleActions.Add( alliedBattleActions[ i ] );
-					continue;
 				}
 
 				// Sort these actions into the top 3
