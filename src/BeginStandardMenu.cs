@@ -21,14 +21,12 @@ public class BeginStandardMenu : Menu {
 			MenuManager.Instance.GoToMenu(EMenuType.Main);
 		} else if(buttonObject.Equals(btnComputer)) {
 			//start battle with computer
-			Debug.LogWarning("Playing computer, but there is no AI yet");
 			ViewManager.Instance.GoToView(EViewName.Battle, 10.0f);
 			App.Instance.SetStandardChess();
 			App.Instance.commanderPersona = ECommanderPersona.Computer;
 			MenuManager.Instance.GoToMenu(EMenuType.BoardSetup);
 		} else if(buttonObject.Equals(btnHuman)) {
 			//start battle with human
-			Debug.LogWarning("Playing human, but only by default");
 			ViewManager.Instance.GoToView(EViewName.Battle, 10.0f);
 			App.Instance.SetStandardChess();
 			App.Instance.commanderPersona = ECommanderPersona.Human;
