@@ -6,7 +6,6 @@ using Xunit;
 
 public class BattleJobsTests : SceneJobTest
 {
-    const string Launch = "wait 6\nclick btnAboutOk\n";
     const string Toggle = "click toggleButton\n";
 
     /// <summary>Clicks each "from to" pair of tiles, then waits for the walk and the camera.</summary>
@@ -14,7 +13,6 @@ public class BattleJobsTests : SceneJobTest
         .Select(m => "click Tile " + m[0] + "\nclick Tile " + m[1] + "\nwait 5\n"));
 
     static Commander Active => BattleFSM.Instance.GetActiveCommander();
-    static T Current<T>() where T : Component => MenuManager.Instance.currentMenuObject.GetComponent<T>();
     static string[] MarkedTiles() => Host.AllObjects.Select(g => g.GetComponent<Tile>())
         .Where(t => t != null && t.battleAction != null).Select(t => t.name).OrderBy(n => n).ToArray();
     static string Rows(params string[] rows) => string.Concat(rows.Select(r => r + "\n"));

@@ -5,10 +5,8 @@ using Xunit;
 
 public class MenuJobsTests : SceneJobTest
 {
-    const string Launch = "wait 6\nclick btnAboutOk\n";
     const string LeaveBattle = "click toggleButton\nclick LEAVE BATTLE\nclick dialogYesButton\nwait 6\n";
 
-    static T Current<T>() where T : Menu => MenuManager.Instance.currentMenuObject.GetComponent<T>();
     static Commander Opponent => BattleFSM.Instance.GetInactiveCommander();
     static float CameraHeading => WorldCamera.Instance.transform.eulerAngles.y;
     static float TurnFrom(float heading) => System.Math.Abs(((CameraHeading - heading) % 360f + 540f) % 360f - 180f);

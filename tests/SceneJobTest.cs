@@ -4,6 +4,7 @@ using UnityEngine;
 
 public abstract class SceneJobTest : JobTest
 {
+    protected const string Launch = "wait 6\nclick btnAboutOk\n";
     readonly StringWriter output = new StringWriter();
     protected readonly CommandRunner runner;
 
@@ -29,5 +30,8 @@ public abstract class SceneJobTest : JobTest
 
     /// <summary>Launches, closes the About box and makes a profile; leaves the Campaign menu open.</summary>
     protected void CreateProfile(string name = "Bob") =>
-        Play("wait 6\nclick btnAboutOk\nclick btnCampaign\nclick btnName\ntype " + name + "\nkey Return\nclick btnSave\nwait 3\n");
+        Play(Launch + "click btnCampaign\nclick btnName\ntype " + name + "\nkey Return\nclick btnSave\nwait 3\n");
+
+    /// <summary>The menu open now, as its menu class.</summary>
+    protected static T Current<T>() where T : Component => MenuManager.Instance.currentMenuObject.GetComponent<T>();
 }
