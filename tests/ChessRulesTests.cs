@@ -14,13 +14,13 @@ public class ChessRulesTests : SceneJobTest
     /// <summary>Writes the scenario under Resources/Scenarios/Test, starts it as App does when it skips the
     /// title screen, runs to the first turn and closes the battle info.</summary>
     void StartBattle(string size, string p1, string p1Win, string p2, string p2Win, string tiles = "",
-        ECommanderPersona persona = ECommanderPersona.Human, bool p2First = false, int seed = 1)
+        ECommanderPersona persona = ECommanderPersona.Human, bool p2First = false, int seed = 1, string stars = "8,16")
     {
         string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Scenarios", "Test", "Rules.txt");
         Directory.CreateDirectory(Path.GetDirectoryName(file));
         File.WriteAllText(file, string.Join("\n", "# SCENARIO NAME", "Rules", "# SCENARIO DESCRIPTION", "Rules", "# BOARD SIZE", size,
             "# SPECIAL BOARD TILES", tiles, "# PLAYER 1 PIECES", p1, "# PLAYER 1 WIN CONDITIONS", p1Win, "# PLAYER 2 PIECES", p2,
-            "# PLAYER 2 WIN CONDITIONS", p2Win, "# PLAYER 2 GOES FIRST", p2First.ToString()).Replace(';', '\n'));
+            "# PLAYER 2 WIN CONDITIONS", p2Win, "# PLAYER 2 GOES FIRST", p2First.ToString(), "# TURNS PER STAR", stars).Replace(';', '\n'));
         try
         {
             Start(seed: seed);
@@ -154,6 +154,20 @@ public class ChessRulesTests : SceneJobTest
         StartBattle("5x5", p1, p1Win, p2, p2Win);
         Move(moves);
         Assert.Equal(winner, Result());
+        AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData("1,2", 3)]
+    [InlineData("0,1", 2)]
+    [InlineData("0,0", 1)]
+    public void VictoryCoinsFollowTheTurnsPerStar(string stars, int coins)
+    {
+        StartBattle("5x5", "0,0,King;2,0,Rook", "Capture,Any,None,Capture any piece", "4,4,King;2,3,Knight", Mate, stars: stars);
+        Move("2,0>2,3");
+        Run(8f);
+        GameObject[] coinObjects = Current<CampaignVictoryMenu>().coinObjects;
+        Assert.Equal(coins, coinObjects.Count(CommandRunner.IsActiveInHierarchy));
         AssertNoErrors();
     }
 
