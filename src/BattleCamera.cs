@@ -2,7 +2,8 @@
  * Singleton that drives the main camera (through WorldCamera) during a battle. TransitionToBattle
  * moves it from wherever it is to the home view over the board and then settles in Battle. In
  * Battle the right button turns the boom (Rotate); ShowCommanderView turns it to a commander's
- * side (AutoAdjust). AutoOrbit circles the board until the left button is pressed; Locked holds
+ * side (AutoAdjust), pausing while the left button is held so a pressed piece stays under the
+ * cursor. AutoOrbit circles the board until the left button is pressed; Locked holds
  * the camera still.
  */
 using System;
@@ -120,6 +121,11 @@ public class BattleCamera : MonoBehaviour
 				}
 				break;
 			case EBattleCameraState.AutoAdjust:
+				if (Inputs.PrimaryActionContinue())
+				{
+					timer -= Time.deltaTime;
+					break;
+				}
 				percent = Mathf.Clamp01(timer / adjustDuration);
 				currentSetting.heading = Mathf.Lerp(beginHeading, targetHeading, percent);
 				currentSetting.pitch = Mathf.Lerp(beginPitch, targetPitch, percent);

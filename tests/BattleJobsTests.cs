@@ -107,6 +107,17 @@ public class BattleJobsTests : SceneJobTest
     }
 
     [Fact]
+    public void APiecePressedWhileTheCameraTurnsToItsSideIsSelected()
+    {
+        Start();
+        Play(Launch + "click btnStandard\nwait 2\nclick btnHuman\nwait 12\nclick OK\nclick Tile 4,1\nclick Tile 4,3\nwait 1");
+        Assert.Equal(EBattleCameraState.AutoAdjust, BattleCamera.Instance.currentStateType);
+        Play("click Tile 6,6\nwait 0.5\nclick Tile 6,5\nwait 3");
+        Assert.StartsWith(Rows("rnbqkbnr", "pppppp.p", "......p."), Play("board"));
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void Job8_BattleHud()
     {
         Start();
