@@ -111,7 +111,7 @@ public static class CastleDevScene
         assets.battleCameraPrefab = Prefab("battleCameraPrefab", DefaultLayer);
         assets.battleCameraPrefab.AddComponent<BattleCamera>();
         assets.targetArcPrefab = Prefab("targetArcPrefab", DefaultLayer);
-        assets.targetArcPrefab.AddComponent<LineRenderer>();
+        assets.targetArcPrefab.AddComponent<LineRenderer>().positionCount = 16;
         assets.targetArcPrefab.AddComponent<TargetArc>();
         assets.sharedChessPieceAssetsPrefab = SharedChessPieceAssetsPrefab();
         assets.soldierPrefabs = SoldierPrefabsPrefab();

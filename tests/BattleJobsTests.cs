@@ -110,6 +110,7 @@ public class BattleJobsTests : SceneJobTest
     public void APiecePressedWhileTheCameraTurnsToItsSideIsSelected()
     {
         Start();
+        AppSettings.GetSetting(EAppSetting.RotateBoardOnPlayerChange).SetBool(true);
         Play(Launch + "click btnStandard\nwait 2\nclick btnHuman\nwait 12\nclick OK\nclick Tile 4,1\nclick Tile 4,3\nwait 1");
         Assert.Equal(EBattleCameraState.AutoAdjust, BattleCamera.Instance.currentStateType);
         Play("click Tile 6,6\nwait 0.5\nclick Tile 6,5\nwait 3");

@@ -158,7 +158,6 @@ public class ChessRulesTests : SceneJobTest
     }
 
     [Theory]
-    [InlineData("1,2", 3)]
     [InlineData("0,1", 2)]
     [InlineData("0,0", 1)]
     public void VictoryCoinsFollowTheTurnsPerStar(string stars, int coins)

@@ -108,9 +108,11 @@ public class MenuJobsTests : SceneJobTest
         for (int i = 5; i >= 0; i--)
         {
             var data = new ScenarioData((TextAsset)Resources.Load("Scenarios/Demo/Beginner" + pieces[i]));
-            string tray = Play("click btn_scenario" + i + "\nwait 3\nprint").Replace("\\n", " ");
+            string raw = Play("click btn_scenario" + i + "\nwait 3\nprint"), tray = raw.Replace("\\n", " ");
             Assert.Contains("txt_title: " + data.name, tray);
-            Assert.Contains("txt_desc: " + data.description.Split(' ')[0], tray);
+            Assert.Contains("txt_desc: " + data.description + "\n", tray + "\n");
+            string[] lines = raw.Split('\n').First(l => l.StartsWith("txt_desc: " + data.description.Split(' ')[0])).Substring(10).Split("\\n");
+            Assert.True(lines.Length > 1 && lines.All(l => l.Trim().Length <= 25), "the description is wrapped at 25 characters");
             Assert.Contains("txt_desc: " + data.victoryConditions[0].GetDescription(), tray);
             Assert.Contains("txt_desc: " + data.victoryConditions[1].GetDescription(), tray);
             ChessboardGizmo gizmo = Current<DemoScenarioMenu>().GetComponentsInChildren<ChessboardGizmo>().OrderBy(g => g.transform.position.y).Last();
