@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static long invokeOrder;
         internal static int frame, deferWake;
+        internal static bool inFrame;
 
         public static bool QuitRequested { get; set; }
 
@@ -49,10 +50,12 @@ namespace UnityEngine
             QuitRequested = false;
             PlayerPrefs.Forget();
             SceneManagement.SceneManager.active = default;
+            SceneManagement.SceneManager.ForgetPending();
         }
 
         public static void RunFrame(float step)
         {
+            inFrame = true;
             frame++;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -80,6 +83,8 @@ namespace UnityEngine
                 if (cam != null && cam.enabled) LifeCycle.CallMessage(mb, "OnPostRender");
             }
             DestroyPending();
+            inFrame = false;
+            SceneManagement.SceneManager.LoadPending();
             Input.EndFrame();
         }
 
