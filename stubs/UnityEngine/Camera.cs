@@ -10,7 +10,7 @@ namespace UnityEngine
         public float fieldOfView { get => fov; set => fov = Math.Clamp(value, 1e-5f, 179f); }
         public bool orthographic { get; set; }
         public float orthographicSize { get => orthoSize; set => orthoSize = value; }
-        public float nearClipPlane { get; set; } = 0.3f;
+        internal float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public int cullingMask { get; set; } = -1;
 

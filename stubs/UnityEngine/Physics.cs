@@ -49,8 +49,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
+        internal Vector3 point { get; set; }
+        internal float distance { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
 

@@ -125,7 +125,7 @@ namespace UnityEngine
             set { defaultClip = value; if (value != null && !clips.Contains(value)) AddClip(value, value.name); }
         }
 
-        public void AddClip(AnimationClip clip, string newName)
+        internal void AddClip(AnimationClip clip, string newName)
         {
             clips.Add(clip);
             clipNames.Add(newName);
