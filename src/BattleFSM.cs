@@ -85,7 +85,7 @@ public class BattleFSM : MonoBehaviour {
 	}
 
 	private void Update () {
-		if ( currentState != null ) {
+		if ( currentState != null && Instance == this ) {
 			currentState.Process();
 		}
 	}

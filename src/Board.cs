@@ -164,6 +164,7 @@ public class Board : MonoBehaviour {
             return;
         }
         foreach (ChessPiece chessPiece in commander.pieces) {
+            chessPiece.gameObject.SetActive(false);
             Destroy(chessPiece.gameObject);
         }
     }

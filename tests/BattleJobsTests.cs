@@ -119,6 +119,17 @@ public class BattleJobsTests : SceneJobTest
     }
 
     [Fact]
+    public void RestartingWhileAPieceWalksBeginsAfresh()
+    {
+        Start();
+        CreateProfile();
+        string setup = Play("click btnPlay\nwait 9\nclick OK\nboard");
+        Play("click Tile 0,0\nclick Tile 0,2\nwait 0.5\n" + Toggle + "click RESTART\nclick dialogYesButton\nwait 12");
+        Assert.Equal(setup, Play("board"));
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void Job8_BattleHud()
     {
         Start();
