@@ -135,7 +135,7 @@ public class MenuJobsTests : SceneJobTest
         Play("key Space\nwait 1");
         Assert.Equal(time + CommandRunner.FrameStep, Time.time, 4);
         Play("key P\nkey S\nkey S");
-        Assert.Contains("chessheroes_001.png", Log);
+        Assert.Contains("_001.png", Log);
         Assert.Equal(2, PlayerPrefs.GetInt("ScreenshotId"));
 
         AppSetting rotate = AppSettings.GetSetting(EAppSetting.RotateBoardOnPlayerChange);

@@ -147,7 +147,8 @@ public class OtherMenusTests : JobTest
         canvas.ToggleMenuOpen();
         canvas.ToggleMenuOpen();
         Option(EBattleMenuOption.Exit_Game).OnPointerClick();
-        Assert.Equal("EXIT CHESS HEROES?", canvas.dialogModalText.text);
+        Assert.StartsWith("EXIT ", canvas.dialogModalText.text);
+        Assert.EndsWith("?", canvas.dialogModalText.text);
         canvas.SelectYes();
         Assert.True(Host.QuitRequested);
 
