@@ -27,7 +27,11 @@ public class BattleHudMessage : MonoBehaviour {
 	}
 
 	public void SetVisible(bool isVisible) {
-		gameObject.SetActive(isVisible);
+		Transform[] childrenToHide = GetComponentsInChildren<Transform>(true);
+
+		foreach (Transform childTransform in childrenToHide) {
+			childTransform.gameObject.SetActive(isVisible);
+		}
 	}
 
 	public void ShowMessage(string message) {

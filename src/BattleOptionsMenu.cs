@@ -46,6 +46,8 @@ public class BattleOptionsMenu : Menu {
 			App.Instance.ExitApplication();
 		} else if(buttonObject.Equals(btnYes) && currentMenuOptionAction == MenuOptionAction.Quit) {
 			BattleFSM.Instance.GoToState(EBattleState.Exit);
+		} else if(buttonObject.Equals(btnYes) && currentMenuOptionAction == MenuOptionAction.Restart) {
+			App.Instance.RestartBattle();
 		}
 	}
 

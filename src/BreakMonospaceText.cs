@@ -25,7 +25,7 @@ public class BreakMonospaceText : MonoBehaviour {
 		{
 			// With a limit of 10, "aa bbb cccc" puts "aa bbb " (7) on one line; "cccc " would make
 			// 12, so it starts a new line. Words are never split.
-			if(charCount + (words[i].Length + 1) <= maxCharactersPerLine)
+			if(charCount == 0 || charCount + (words[i].Length + 1) <= maxCharactersPerLine)
 			{
 				word += words[i] + " ";
 				charCount += words[i].Length + 1;

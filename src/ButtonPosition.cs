@@ -32,8 +32,8 @@ public class ButtonPosition : MonoBehaviour {
 		
 		float TopScreen = Screen.height;
 		
-		float aspectRatio = Screen.width / Screen.height;
-		float RightScreen = guiCamera.orthographicSize * aspectRatio;
+		float aspectRatio = (float)Screen.width / Screen.height;
+		float RightScreen = TopScreen * aspectRatio;
 		float MiddleScreenWidth = RightScreen * 0.5f;
 		
 		Rect bounds = BoundsToScreenRect(GetComponent<Renderer>().bounds);
@@ -72,7 +72,9 @@ public class ButtonPosition : MonoBehaviour {
 				
 			case TextAnchor.LowerRight:
 				x = RightScreen;
-				y = MiddleScreen;
+				y = 0;
+				y += offsetHeight;
+				x -= offsetWidth;
 				
 				break;
 				
@@ -103,8 +105,8 @@ public class ButtonPosition : MonoBehaviour {
 				break;
 				
 			case TextAnchor.UpperLeft:
-				x -= MiddleScreenWidth;
-				x += 10f;
+				x = 0;
+				x += offsetWidth;
 				
 				y = TopScreen;
 				y -= offsetHeight;

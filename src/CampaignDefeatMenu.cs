@@ -109,6 +109,7 @@ public class CampaignDefeatMenu : Menu {
 	private void JumpToEnd(){
 		StopAllCoroutines();
 		bannerObject.transform.position = bannerEndPosition;
+		textObject.SetActive(true);
 		textObject.transform.localScale = textEndScale;
 		Material mat = textObject.GetComponent<MeshRenderer>().material;
 		mat.SetColor("_Color", Color.white);

@@ -142,6 +142,7 @@ public class CampaignVictoryMenu : Menu
 		StopAllCoroutines();
 		bannerObject.transform.position = bannerEndPosition;
 		textBackgroundObject.SetActive(true);
+		textObject.SetActive(true);
 		textObject.transform.localScale = textEndScale;
 		Material mat = textObject.GetComponent<MeshRenderer>().material;
 		mat.SetColor("_Color", Color.white);

@@ -100,7 +100,7 @@ public class ChessboardGizmo : MonoBehaviour {
 		basePosition = this.transform.position;
 		// Moves from the board centre to the centre of tile (0,0): back half the board along each
 		// axis, then forward half a tile. With 8 tiles of size 1 that is -4 + 0.5 = -3.5.
-		basePosition = basePosition + Vector3.right * tileScale * sizeX * -0.5f;
+		basePosition = basePosition + this.transform.right * tileScale * sizeX * -0.5f;
 		basePosition = basePosition - this.transform.right * tileScale * -0.5f;
 		basePosition = basePosition + this.transform.up * tileScale * sizeY * -0.5f;
 		basePosition = basePosition + this.transform.up * tileScale * 0.5f;

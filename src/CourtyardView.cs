@@ -1,6 +1,6 @@
 /*
- * Courtyard view with empty enter and per-frame hooks; on exit it disables itself, sets the main
- * camera's rotation to camRotation and destroys its own object.
+ * Courtyard view: on enter it saves its camera settings' rotation in camRotation; on exit it
+ * disables itself, sets the main camera's rotation to camRotation and destroys its own object.
  */
 using UnityEngine;
 
@@ -11,6 +11,7 @@ public class CourtyardView : View
     private Quaternion camRotation;
 
     protected override void OnEnterView() {
+        camRotation = cameraSettings.rotationAsQuaternion;
     }
 
     protected override void OnProcessView() {

@@ -18,12 +18,12 @@ public class MenuCameraPosition : MonoBehaviour {
 		transform.position = UICamera.Instance.GetScreenPosition(pctScreenX,pctScreenY) + Vector3.forward * positionZ;
 
 		// Half-size comes from the local scale, or, with useBoundingBox, from half the world-space
-		// max corner of the renderer bounds, which is read after the move above.
+		// size of the renderer bounds.
 		float xMod = this.transform.localScale.x * 0.5f;
 		float yMod = this.transform.localScale.y * 0.5f;
 		if(useBoundingBox) {
-			xMod = this.GetComponent<Renderer>().bounds.max.x * 0.5f;
-			yMod = this.GetComponent<Renderer>().bounds.max.y * 0.5f;
+			xMod = this.GetComponent<Renderer>().bounds.size.x * 0.5f;
+			yMod = this.GetComponent<Renderer>().bounds.size.y * 0.5f;
 		}
 
 		switch(origin) {

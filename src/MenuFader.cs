@@ -88,10 +88,16 @@ public class MenuFader : MonoBehaviour {
 		this.meshRenderer.enabled = true;
 		this.thisCamera.gameObject.SetActive(true);
 
-		// A duration of zero or less sets the end colour at once and does not start Update.
+		// A duration of zero or less sets the end colour at once, stops any running fade's Update
+		// and, for a fade-in, hides the plane and camera.
 		if(duration <= 0) {
 			// instant fades
 			meshRenderer.material.SetColor("_Color",endColor);
+			this.enabled = false;
+			if(isFadingIn == true) {
+				meshRenderer.enabled = false;
+				thisCamera.gameObject.SetActive(false);
+			}
 		} else {
 			// over time fades
 			meshRenderer.material.SetColor("_Color",beginColor);

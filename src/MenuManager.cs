@@ -52,13 +52,14 @@ public class MenuManager : MonoBehaviour {
 		} else {
 			if (activeMenu == null) {
 				Debug.Log(currentMenuObject.name + " does not have a Menu component");
+			} else {
+				activeMenu.OpenMenu(overrideViewTransitionTime);
 			}
-			activeMenu.OpenMenu(overrideViewTransitionTime);
 		}
 	}
 
 	public bool IsMenuActive() {
-		return activeMenu == null;
+		return activeMenu != null;
 	}
 
 	private void Awake() {

@@ -40,6 +40,7 @@ public class ProfileData
                 PlayerPrefs.DeleteKey(hasSeenDemoMessageKey);
             }
 
+            name = PlayerPrefs.GetString(profileNameKey);
             lastCompletedScenarioId = PlayerPrefs.GetInt(lastCompletedScenarioIdKey);
             hasSavedData = true;
 

@@ -43,7 +43,7 @@ public class ScenarioWorldButton : CursorTarget {
 		
 		if(!isEnabled)
 		{
-			transform.Rotate(transform.forward * 180, Space.Self);
+			transform.Rotate(Vector3.forward * 180, Space.Self);
 			SetSelected(false);
 		}
 	}

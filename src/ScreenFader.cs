@@ -59,10 +59,11 @@ public class ScreenFader : MonoBehaviour {
         meshRenderer.enabled = true;
         thisCamera.gameObject.SetActive(true);
 
-        // A zero or negative duration applies the end color at once without enabling Update, so
-        // the quad and camera stay active, at alpha 0 after an instant fade-in.
+        // A zero or negative duration applies the end color at once and stops any running fade's
+        // Update, so the quad and camera stay active, at alpha 0 after an instant fade-in.
         if (duration <= 0.0f) {
             meshRenderer.material.SetColor("_Color", endColor);
+            enabled = false;
         } else {
             meshRenderer.material.SetColor("_Color", beginColor);
             deltaColor = endColor - beginColor;

@@ -46,12 +46,12 @@ abstract public class TapButton : MonoBehaviour {
 
     private void Update() {
         if (isCursorOver) {
-            // A press is only tracked while the cursor is over the button; on release the frame's
-            // delta time is added to the timer, and Tap runs only if the timer stays below
-            // tapDuration.
+            // A press is only tracked while the cursor is over the button; each frame's delta time
+            // is added to the timer while it is held, and Tap runs on release only if the timer
+            // stays below tapDuration.
             if (primaryButtonHasBeenPressed) {
+                buttonPressTimer += Time.deltaTime;
                 if (Input.GetMouseButtonUp(0)) {
-                    buttonPressTimer += Time.deltaTime;
                     primaryButtonHasBeenPressed = false;
                     if (buttonPressTimer < tapDuration) {
                         Tap();

@@ -45,7 +45,6 @@ public class TextFieldButton : TapButton {
 
     private void CancelText() {
         textMesh.text = preEditText;
-        userText = preEditText;
         Tap();
     }
 

@@ -48,6 +48,7 @@ public abstract class View : MonoBehaviour {
     protected void SkipTransition() {
         ScreenFader.Instance.FadeInFromColor(Color.black, 0.3f);
         WorldCamera.Instance.ChangeCameraSettings(cameraSettings, 0.0f);
+        isEnteringView = false;
         if (OnEnterViewComplete != null) {
             OnEnterViewComplete();
         }

@@ -12,6 +12,13 @@ public class BattleJobsTests : SceneJobTest
     static string Moves(string moves) => string.Concat(moves.Split(';').Select(m => m.Trim().Split(' '))
         .Select(m => "click Tile " + m[0] + "\nclick Tile " + m[1] + "\nwait 5\n"));
 
+    /// <summary>Runs frames until the menu T opens, then taps the screen at once, while its text waits to show.</summary>
+    string TapAsItOpens<T>() where T : Component
+    {
+        for (int i = 0; i < 600 && Current<T>() == null; i++) Host.RunFrame(Frame);
+        return Play("click bannerObject\nwait 1\nprint");
+    }
+
     static Commander Active => BattleFSM.Instance.GetActiveCommander();
     static string[] MarkedTiles() => Host.AllObjects.Select(g => g.GetComponent<Tile>())
         .Where(t => t != null && t.battleAction != null).Select(t => t.name).OrderBy(n => n).ToArray();
@@ -50,7 +57,8 @@ public class BattleJobsTests : SceneJobTest
     {
         Start(isDemo: true);
         // the computer's pawn walks to the far row and becomes a queen by itself
-        Play(Launch + "click btnCampaign\nwait 3\nclick btn_scenario1\nwait 3\nclick playButton\nwait 9\nclick OK\n" + Moves("0,0 0,2"));
+        Play(Launch + "click btnCampaign\nwait 3\nclick btn_scenario1\nwait 3\nclick playButton\nwait 9\nclick OK\nclick Tile 0,0\nclick Tile 0,2");
+        Assert.Contains("textObject: DEFEAT", TapAsItOpens<CampaignDefeatMenu>());
         Assert.Equal(Rows("...p", "R...", "....", "...q"), Play("board"));
         Assert.NotNull(Current<CampaignDefeatMenu>());
         // the human's pawn opens PromotePawn and becomes the chosen piece
@@ -95,7 +103,8 @@ public class BattleJobsTests : SceneJobTest
     {
         Start();
         CreateProfile();
-        Play("click btnPlay\nwait 9\nclick OK\n" + Moves("0,0 0,2; 0,2 0,3; 0,3 0,4") + "click btnQueen\nwait 8");
+        Play("click btnPlay\nwait 9\nclick OK\n" + Moves("0,0 0,2; 0,2 0,3; 0,3 0,4") + "click btnQueen");
+        Assert.Contains("textObject: VICTORY", TapAsItOpens<CampaignVictoryMenu>());
         var victory = Current<CampaignVictoryMenu>();
         Assert.Equal(3, victory.coinObjects.Count(c => CommandRunner.IsActiveInHierarchy(c)));
         Assert.Contains("messageTextMesh: Awesome!", Play("print"));
@@ -125,6 +134,11 @@ public class BattleJobsTests : SceneJobTest
         CreateProfile();
         string setup = Play("click btnPlay\nwait 9\nclick OK\nboard");
         Play("click Tile 0,0\nclick Tile 0,2\nwait 0.5\n" + Toggle + "click RESTART\nclick dialogYesButton\nwait 12");
+        Assert.Equal(setup, Play("board"));
+        // the battle options menu's Restart, confirmed with Yes
+        Play("click OK\n" + Moves("0,0 0,2"));
+        MenuManager.Instance.GoToMenu(EMenuType.BattleSettings);
+        Play("click btnRestart\nclick btnYes\nwait 12");
         Assert.Equal(setup, Play("board"));
         AssertNoErrors();
     }

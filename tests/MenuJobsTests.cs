@@ -14,14 +14,21 @@ public class MenuJobsTests : SceneJobTest
     [Fact]
     public void Job1_LaunchOpensTheGateThenMainWithTheAboutBox()
     {
+        int completes = 0;
+        View.EnterViewComplete count = () => completes++;
+        View.OnEnterViewComplete += count;
         foreach (string open in new[] { "wait 0.6", "key Space", "key Return", "click doorLeftObject" })
         {
+            completes = 0;
             Start();
             Play("wait 0.5");
             Assert.NotNull(Current<GameLaunchMenu>());
+            // the gate's view is entered at once and completes once
+            Assert.Equal(1, completes);
             Play(open);
             Assert.NotNull(Current<MainMenu>());
         }
+        View.OnEnterViewComplete -= count;
         Assert.Contains("txtAbout: ABOUT THIS GAME", Play("wait 5\nprint"));
         string main = Play("click btnAboutOk\nprint");
         Assert.DoesNotContain("txtAbout", main);
@@ -81,7 +88,12 @@ public class MenuJobsTests : SceneJobTest
     public void Job9_StandardChessAgainstHumanOrComputer()
     {
         Start();
-        Play(Launch + "click btnStandard\nwait 2");
+        Play(Launch);
+        float tilt = WorldCamera.Instance.transform.eulerAngles.x;
+        Play("click btnStandard");
+        // leaving Main's courtyard view keeps the camera's tilt
+        Assert.Equal(tilt, WorldCamera.Instance.transform.eulerAngles.x, 1);
+        Play("wait 2");
         foreach (bool isComputer in new[] { false, true })
         {
             Assert.NotNull(Current<BeginStandardMenu>());
@@ -118,6 +130,12 @@ public class MenuJobsTests : SceneJobTest
             ChessboardGizmo gizmo = Current<DemoScenarioMenu>().GetComponentsInChildren<ChessboardGizmo>().OrderBy(g => g.transform.position.y).Last();
             Assert.Equal(data.startingPieces.Sum(p => p.Count), gizmo.GetComponentsInChildren<ChessPieceIcon>().Length);
         }
+        // a board built while its gizmo is turned about its vertical axis stays centred on it
+        ChessboardGizmo turned = Current<DemoScenarioMenu>().GetComponentsInChildren<ChessboardGizmo>().OrderBy(g => g.transform.position.y).Last();
+        turned.transform.Rotate(Vector3.up * 180f);
+        turned.CreateBoard(new ScenarioData((TextAsset)Resources.Load("Scenarios/Demo/BeginnerPawn")));
+        Host.RunFrame(Frame);
+        Assert.Equal(turned.transform.position.x, turned.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Tile ")).Average(t => t.position.x), 3);
         Play("click btn_scenario2\nwait 3\nclick playButton\nwait 12");
         Assert.Equal("Beginner Knight", BattleData.Instance.scenarioData.name);
         Assert.True(Opponent.isComputer);

@@ -117,6 +117,10 @@ public class OtherMenusTests : JobTest
         Click(checkbox.gameObject, ui);
         Assert.Equal(wasOn, rotateBoard.GetBool());
 
+        // Escape leaves the placeholder showing, and the next edit starts empty
+        Click(edit, ui);
+        Press(KeyCode.Escape);
+        Assert.Equal("Name", field.text);
         Click(edit, ui);
         Input.inputString = "Ann7";
         Host.RunFrame(Frame);

@@ -118,17 +118,17 @@ namespace UnityEngine
             }
             return default;
         }
-        internal T[] GetComponentsInChildren<T>()
+        internal T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            if (activeInOwnHierarchy) CollectInChildren(this, list);
+            if (includeInactive || activeInOwnHierarchy) CollectInChildren(this, list, includeInactive);
             return list.ToArray();
         }
-        static void CollectInChildren<T>(GameObject go, List<T> list)
+        static void CollectInChildren<T>(GameObject go, List<T> list, bool includeInactive)
         {
-            if (!go.activeSelf) return;
+            if (!includeInactive && !go.activeSelf) return;
             foreach (Component c in go.components) if (c is T t) list.Add(t);
-            foreach (Transform child in go.tr.children) CollectInChildren(child.gameObject, list);
+            foreach (Transform child in go.tr.children) CollectInChildren(child.gameObject, list, includeInactive);
         }
 
         public static GameObject CreatePrimitive(PrimitiveType type)
