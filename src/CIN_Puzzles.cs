@@ -193,6 +193,7 @@ public class CIN_Puzzles : MonoBehaviour
 		list.Add(3);
 		list.Add(4);
 		list.Add(5);
+		int[] used = new int[6];
 		for (int i = 0; i < num; i++)
 		{
 			int index = UnityEngine.Random.Range(0, list.Count);
@@ -201,6 +202,11 @@ public class CIN_Puzzles : MonoBehaviour
 			{
 				list.Remove(num2);
 				flag = true;
+			}
+			used[num2]++;
+			if (used[num2] == 6)
+			{
+				list.Remove(num2);
 			}
 			int index2 = UnityEngine.Random.Range(0, openSpaces.Count);
 			Pair pair = openSpaces[index2];

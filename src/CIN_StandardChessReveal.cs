@@ -194,8 +194,8 @@ public class CIN_StandardChessReveal : MonoBehaviour
 		}
 		else
 		{
-			army.PutChessPieceAtXY(EChessPieceType.King, 3, num);
-			army.PutChessPieceAtXY(EChessPieceType.Queen, 4, num);
+			army.PutChessPieceAtXY(EChessPieceType.King, 4, num);
+			army.PutChessPieceAtXY(EChessPieceType.Queen, 3, num);
 		}
 		army.PutChessPieceAtXY(EChessPieceType.Bishop, 5, num);
 		army.PutChessPieceAtXY(EChessPieceType.Knight, 6, num);

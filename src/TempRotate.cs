@@ -15,6 +15,7 @@ public class TempRotate : MonoBehaviour {
 
     //Start the process of lerping
     public void StartRotating() {
+        timer = 0f;
         enabled = true;
     }
 

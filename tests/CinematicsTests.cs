@@ -9,7 +9,7 @@ public class CinematicsTests : JobTest
     public void CinematicPlaysItsEventsAndActions()
     {
         CinematicController cinematic = null;
-        GameObject knight = null, rook = null, orbiter = null, walker = null, ghost = null, cover = null, fadeQuad = null, lid = null;
+        GameObject knight = null, rook = null, orbiter = null, walker = null, ghost = null, cover = null, fadeQuad = null, lid = null, debris = null;
         Camera camera = null;
         AudioClip fanfare = new AudioClip();
         LoadScene("Cinematic", () =>
@@ -26,6 +26,7 @@ public class CinematicsTests : JobTest
             cover = blackout.gameObject.AddComponent<MeshRenderer>().gameObject;
             knight = Obj("Knight");
             rook = Obj("Rook");
+            debris = Obj("Debris");
             orbiter = Obj("Orbiter", null, 2f);
             walker = Obj("Walker");
             AnimationClip walk = new AnimationClip { name = "walk", length = 1f };
@@ -51,7 +52,6 @@ public class CinematicsTests : JobTest
             SimpleMoveAction simpleMove = moves.AddComponent<SimpleMoveAction>();
             simpleMove.targetObject = rook;
             simpleMove.endPosition = new Vector3(3f, 0f, 0f);
-            simpleMove.duration = 0.5f;
             RotateAroundAction rotate = moves.AddComponent<RotateAroundAction>();
             rotate.targetObject = orbiter.transform;
             rotate.pivot = Obj("pivot").transform;
@@ -82,7 +82,7 @@ public class CinematicsTests : JobTest
             SpawnPrefabAction spawn = props.AddComponent<SpawnPrefabAction>();
             spawn.prefab = Host.CreatePrefab("Sparks");
             spawn.targetTransform = orbiter.transform;
-            props.AddComponent<DestroyObjectsAction>().targetObjects = new[] { rook };
+            props.AddComponent<DestroyObjectsAction>().targetObjects = new[] { debris };
             BroadcastEventAction broadcast = props.AddComponent<BroadcastEventAction>();
             broadcast.targetObjects = new[] { chest.gameObject };
             broadcast.message = "Open";
@@ -93,12 +93,15 @@ public class CinematicsTests : JobTest
         Assert.Equal(Vector3.zero, knight.transform.position);
 
         Press(KeyCode.Space);
-        Run(1.4f);
+        Run(0.5f);
+        // with no duration of its own, the rook moves over the event's duration
+        Assert.InRange(rook.transform.position.x, 1f, 2f);
+        Run(0.9f);
         Assert.StartsWith("B View", cinematic.txtEvent.text);
         Assert.Equal(new Vector3(0f, 0f, 6f), knight.transform.position);
         Assert.Equal(new Vector3(3f, 0f, 0f), rook.transform.position);
         Assert.Equal(2f, Vector3.Distance(orbiter.transform.position, Vector3.zero), 3);
-        Assert.True(orbiter.transform.position.z < -1.5f);
+        Assert.Equal(-2f, orbiter.transform.position.z, 3);
         Assert.Equal(new Vector3(0f, 0f, 1.8f), walker.transform.position);
         Assert.Contains(Host.AllObjects, o => o.name == "softLanding(Clone)");
         Assert.True(cover.GetComponent<MeshRenderer>().enabled);
@@ -113,13 +116,23 @@ public class CinematicsTests : JobTest
         Assert.StartsWith("C Props", cinematic.txtEvent.text);
         Assert.False(cover.GetComponent<MeshRenderer>().enabled);
         Assert.True(ghost.GetComponent<MeshRenderer>().enabled);
-        Assert.True(rook == null);
+        Assert.True(debris == null);
         Assert.Contains(Host.AllObjects, o => o.name == "Sparks(Clone)");
 
         Run(1f);
         Assert.Equal("THE END", cinematic.txtSubtitles.text);
         Assert.False(ghost.GetComponent<MeshRenderer>().enabled);
         Assert.True(lid.transform.forward.y > 0.9f);
+
+        // played again, with no subtitle label: the fade, the material fade and the message run again
+        cinematic.txtSubtitles = null;
+        Press(KeyCode.Space);
+        Run(1.1f);
+        Assert.StartsWith("B View", cinematic.txtEvent.text);
+        Assert.InRange(fadeQuad.GetComponent<MeshRenderer>().material.color.a, 0.1f, 0.9f);
+        Run(1f);
+        Assert.True(ghost.GetComponent<MeshRenderer>().enabled);
+        Assert.True(lid.transform.forward.y < 0.9f);
         AssertNoErrors();
     }
 

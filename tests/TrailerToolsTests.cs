@@ -57,7 +57,10 @@ public class TrailerToolsTests : JobTest
         Assert.Equal("TrailerStandardChessReveal", SceneManager.GetActiveScene().name);
         Assert.False(manager.topTextMesh.gameObject.activeSelf);
         Assert.Equal(new[] { 8, 8 }, new[] { Board.Instance.SizeX, Board.Instance.SizeY });
-        Assert.NotNull(Board.Instance.GetTileAtXY(3, 0).transform.Find("King(Clone)"));
+        // as in a standard game, the queens face each other, and so do the kings
+        Assert.NotNull(Board.Instance.GetTileAtXY(3, 0).transform.Find("Queen(Clone)"));
+        Assert.NotNull(Board.Instance.GetTileAtXY(3, 7).transform.Find("Queen(Clone)"));
+        Assert.NotNull(Board.Instance.GetTileAtXY(4, 0).transform.Find("King(Clone)"));
         Assert.NotNull(Board.Instance.GetTileAtXY(4, 7).transform.Find("King(Clone)"));
         Assert.NotNull(Board.Instance.GetTileAtXY(5, 6).transform.Find("Pawn(Clone)"));
         Assert.True(Board.Instance.AreTilesMoving());
@@ -78,7 +81,8 @@ public class TrailerToolsTests : JobTest
         Assert.True(manager.sceneListTextMesh.gameObject.activeSelf);
         Assert.True(Board.Instance == null);
 
-        Random.InitState(5);
+        // with this seed a large board draws one piece type more often than its army holds pieces of it
+        Random.InitState(18);
         Press(KeyCode.Alpha8);
         Press(KeyCode.Space);
         Run(1f);

@@ -22,6 +22,8 @@ namespace Bralerix.Cinematics
 
 		protected override void OnEnter()
 		{
+			messageSent = false;
+			countdown = delay;
 		}
 
 		protected override void OnProcess(float percentComplete)

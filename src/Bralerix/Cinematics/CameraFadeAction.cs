@@ -23,6 +23,7 @@ namespace Bralerix.Cinematics {
 
         protected override void OnEnter() {
             countdownToFade = delay;
+            hasStartedFade = false;
         }
 	
 	
@@ -31,7 +32,7 @@ namespace Bralerix.Cinematics {
 	
         protected override void OnProcess(float percentComplete) {
             if (hasStartedFade == false) {
-                countdownToFade -= Time.deltaTime * Time.timeScale;
+                countdownToFade -= Time.deltaTime;
                 if (countdownToFade <= 0f) {
                     if (worldCamera == null) {
                         worldCamera = WorldCamera.Instance;

@@ -88,7 +88,9 @@ namespace Bralerix.Cinematics {
             //Update any debug text
             if (txtEvent != null) {
                 txtEvent.gameObject.SetActive(showDebugText);
-                txtSubtitles.gameObject.SetActive(showDebugText);
+                if (txtSubtitles != null) {
+                    txtSubtitles.gameObject.SetActive(showDebugText);
+                }
                 txtEvent.text = cinematicEvents[activeEventId].eventName + "\n" + cinematicEvents[activeEventId].TimeRemaining().ToString("F2");
             }
 

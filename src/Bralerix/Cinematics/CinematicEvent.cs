@@ -48,7 +48,7 @@ namespace Bralerix.Cinematics {
         public void Process() {
             float percent = 1f;
             if (duration > 0f) {
-                timer += Time.deltaTime * Time.timeScale;
+                timer += Time.deltaTime;
                 percent = Mathf.Clamp01(timer / duration);
             }
 

@@ -43,6 +43,8 @@ namespace Bralerix.Cinematics {
 
         protected override void OnEnter() {
             countdown = delay;
+            timer = 0f;
+            state = State.Transparent;
         }
 	
 	

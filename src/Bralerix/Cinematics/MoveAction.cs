@@ -58,7 +58,7 @@ namespace Bralerix.Cinematics {
             //Move smoothly to destination
             float percent = motionCurve.Evaluate(percentComplete);
             if (duration > 0f) {
-                timer += Time.deltaTime * Time.timeScale;
+                timer += Time.deltaTime;
                 percent = motionCurve.Evaluate(Mathf.Clamp01(timer / duration));
             }
             targetObject.transform.position = Vector3.Lerp(beginPosition, end.position, percent);

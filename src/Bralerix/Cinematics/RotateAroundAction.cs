@@ -25,7 +25,7 @@ namespace Bralerix.Cinematics {
 
 
         protected override void OnAwake() {
-            maxSpeed = angleDistance / duration;
+            maxSpeed = angleDistance / (duration - accelerationDuration * 0.5f);
         }
 
 
@@ -51,11 +51,11 @@ namespace Bralerix.Cinematics {
                 return;
             }
 
-            timer += Time.deltaTime;
-
             if (timer >= duration) {
                 return;
             }
+
+            timer += Time.deltaTime;
 
             float amount = maxSpeed * Mathf.Clamp01(timer / accelerationDuration) * Time.deltaTime;
             if (rotationCounter + amount > angleDistance) {

@@ -44,10 +44,8 @@ namespace Bralerix.Cinematics {
             if (countdown <= 0f) {
                 float percent = motionCurve.Evaluate(percentComplete);
                 if (duration > 0f) {
-                    timer += Time.deltaTime * Time.timeScale;
+                    timer += Time.deltaTime;
                     percent = motionCurve.Evaluate(Mathf.Clamp01(timer / duration));
-                } else {
-                    percent = 1f;
                 }
 
                 targetObject.transform.position = Vector3.Lerp(beginPosition, endPosition, percent);
