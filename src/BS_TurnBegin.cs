@@ -24,7 +24,7 @@ public class BS_TurnBegin : BattleFiniteState {
 		battleData.SetChessPieceArray( activeCommander.pieces, inactiveCommander.pieces );
 
 		if ( inactiveCommander.pieces.Length == 0 ) {
-			battleData.SetVictoriousCommanderId( 1 );
+			battleData.SetVictoriousCommanderId( activeCommander.id );
 			battleFSM.GoToState( EBattleState.MatchResults );
 			return;
 		}

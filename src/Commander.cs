@@ -82,14 +82,17 @@ public class Commander : MonoBehaviour
                 continue;
 
             // check all my actions to if they should not be disabled
+            bool isTargeted = false;
             for (int j = 0; j < pieces[i].actionList.Count; j++)
             {
                 BattleAction battleAction = (BattleAction)pieces[i].actionList[j];
                 if (battleAction.primaryChessPiece == chessPiece)
                 {
-                    continue;
+                    isTargeted = true;
                 }
             }
+            if (isTargeted)
+                continue;
 
             pieces[i].actorInterface.GoToState(EActorInterfaceState.Inert);
         }

@@ -35,7 +35,7 @@ public class ProtectEval : ActionEvaluation
             for (int j = 0; j < alliedBattleActions.Length; j++)
             {
                 BattleAction alliedAction = alliedBattleActions[j];
-                if (alliedAction.type == EBattleActionType.Capture)
+                if (alliedAction.type == EBattleActionType.Capture && alliedAction.targetChessPiece == enemyCaptureAction.primaryChessPiece)
                 {
                     AddEvaluation(alliedAction, threateneSoldierValue);
                 }

@@ -52,7 +52,10 @@ public class VictoryCondition
                                 hasMetRequirements = true;
                                 break;
                             case EVictorySoldier.Type:
-                                hasMetRequirements = targetPieceType.Equals(battleAction.targetChessPieceType);
+                                if (targetPieceType.Equals(battleAction.targetChessPieceType))
+                                {
+                                    hasMetRequirements = true;
+                                }
                                 break;
                         }
                     }
@@ -117,7 +120,7 @@ public class VictoryCondition
 
     public void Read(string conditionString, bool printResultsToLog = false)
     {
-        conditionString.Trim();
+        conditionString = conditionString.Trim();
         string[] values = conditionString.Split(',');
 
         victoryType = GetEnumFromString.Parse<EVictoryType>(values[0], EVictoryType.Undefined);
@@ -244,8 +247,8 @@ public class VictoryCondition
         if (printResultsToLog)
         {
             Debug.Log("Victory Type: " + victoryType.ToString());
-            Debug.Log("Soldier Type: " + targetSoldierType.ToString());
-            Debug.Log("Piece Type: " + targetPieceType.ToString());
+            Debug.Log("Soldier Type: " + actingSoldierType.ToString());
+            Debug.Log("Piece Type: " + actingPieceType.ToString());
             Debug.Log("@ Board X: " + boardX.ToString());
             Debug.Log("@ Board Y: " + boardY.ToString());
             Debug.Log("Description: " + description);
