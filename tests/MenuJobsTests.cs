@@ -117,9 +117,11 @@ public class MenuJobsTests : SceneJobTest
         Assert.Contains("txtProfile: Challenges", Play(Launch + "print"));
         Play("click btnCampaign\nwait 4");
         string[] pieces = { "Pawn", "Rook", "Knight", "Bishop", "Queen", "King" };
+        ScenarioData data = null;
+        ChessboardGizmo gizmo = null;
         for (int i = 5; i >= 0; i--)
         {
-            var data = new ScenarioData((TextAsset)Resources.Load("Scenarios/Demo/Beginner" + pieces[i]));
+            data = new ScenarioData((TextAsset)Resources.Load("Scenarios/Demo/Beginner" + pieces[i]));
             string raw = Play("click btn_scenario" + i + "\nwait 3\nprint"), tray = raw.Replace("\\n", " ");
             Assert.Contains("txt_title: " + data.name, tray);
             Assert.Contains("txt_desc: " + data.description + "\n", tray + "\n");
@@ -127,15 +129,14 @@ public class MenuJobsTests : SceneJobTest
             Assert.True(lines.Length > 1 && lines.All(l => l.Trim().Length <= 25), "the description is wrapped at 25 characters");
             Assert.Contains("txt_desc: " + data.victoryConditions[0].GetDescription(), tray);
             Assert.Contains("txt_desc: " + data.victoryConditions[1].GetDescription(), tray);
-            ChessboardGizmo gizmo = Current<DemoScenarioMenu>().GetComponentsInChildren<ChessboardGizmo>().OrderBy(g => g.transform.position.y).Last();
+            gizmo = Current<DemoScenarioMenu>().GetComponentsInChildren<ChessboardGizmo>().OrderBy(g => g.transform.position.y).Last();
             Assert.Equal(data.startingPieces.Sum(p => p.Count), gizmo.GetComponentsInChildren<ChessPieceIcon>().Length);
         }
         // a board built while its gizmo is turned about its vertical axis stays centred on it
-        ChessboardGizmo turned = Current<DemoScenarioMenu>().GetComponentsInChildren<ChessboardGizmo>().OrderBy(g => g.transform.position.y).Last();
-        turned.transform.Rotate(Vector3.up * 180f);
-        turned.CreateBoard(new ScenarioData((TextAsset)Resources.Load("Scenarios/Demo/BeginnerPawn")));
+        gizmo.transform.Rotate(Vector3.up * 180f);
+        gizmo.CreateBoard(data);
         Host.RunFrame(Frame);
-        Assert.Equal(turned.transform.position.x, turned.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Tile ")).Average(t => t.position.x), 3);
+        Assert.Equal(gizmo.transform.position.x, gizmo.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Tile ")).Average(t => t.position.x), 3);
         Play("click btn_scenario2\nwait 3\nclick playButton\nwait 12");
         Assert.Equal("Beginner Knight", BattleData.Instance.scenarioData.name);
         Assert.True(Opponent.isComputer);
