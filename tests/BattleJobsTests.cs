@@ -1,4 +1,4 @@
-// Jobs 4-8 played through the host example's CastleDev scene and its commands: campaign, demo and
+// Battles played through the host example's CastleDev scene and its commands: campaign, demo and
 // standard battles, read through the texts, the board, the battle state and PlayerPrefs.
 using System.Linq;
 using UnityEngine;
@@ -25,7 +25,7 @@ public class BattleJobsTests : SceneJobTest
     static string Rows(params string[] rows) => string.Concat(rows.Select(r => r + "\n"));
 
     [Fact]
-    public void Job4_AHumanTurn()
+    public void AHumanTurn()
     {
         Start(isDemo: true);
         Play(Launch + "click btnCampaign\nwait 3\nclick btn_scenario3\nwait 3\nclick playButton\nwait 4");
@@ -53,7 +53,7 @@ public class BattleJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job5_Promotion()
+    public void Promotion()
     {
         Start(isDemo: true);
         // the computer's pawn walks to the far row and becomes a queen by itself
@@ -70,7 +70,7 @@ public class BattleJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job6_ComputerOpponent()
+    public void ComputerOpponent()
     {
         Start();
         Play(Launch + "click btnStandard\nwait 2\nclick btnComputer\nwait 9\nclick OK");
@@ -99,7 +99,7 @@ public class BattleJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job7_VictoryInTheCampaign()
+    public void VictoryInTheCampaign()
     {
         Start();
         CreateProfile();
@@ -144,7 +144,7 @@ public class BattleJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job8_BattleHud()
+    public void TheBattleHud()
     {
         Start();
         string newGame = "click btnHuman\nwait 9\nclick OK\n";

@@ -1,4 +1,4 @@
-// Job 12: a cinematic plays its events in name order after Space, each running its actions.
+// A cinematic plays its events in name order after Space, each running its actions.
 using Bralerix.Cinematics;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 15: the main menu switches its states from its buttons, its camera moves between the state
+// The main menu switches its states from its buttons, its camera moves between the state
 // cameras (also on keys 1 to 5), and the expanding list expands, slides and collapses its items.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,5 @@
-// Jobs 1-3 and 9-11 played through the host example's CastleDev scene and its commands.
+// The menus, the standard and demo games and the app keys, played through the host example's
+// CastleDev scene and its commands.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,7 +13,7 @@ public class MenuJobsTests : SceneJobTest
     static float TurnFrom(float heading) => System.Math.Abs(((CameraHeading - heading) % 360f + 540f) % 360f - 180f);
 
     [Fact]
-    public void Job1_LaunchOpensTheGateThenMainWithTheAboutBox()
+    public void LaunchOpensTheGateThenMainWithTheAboutBox()
     {
         int completes = 0;
         View.EnterViewComplete count = () => completes++;
@@ -37,7 +38,7 @@ public class MenuJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job2_CreateAProfile()
+    public void CreateAProfile()
     {
         Start();
         Play(Launch + "click btnCampaign\nwait 1\nclick btnSave\nwait 1");
@@ -54,7 +55,7 @@ public class MenuJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job3_CampaignMenuChoosesAndPlaysAScenario()
+    public void CampaignMenuChoosesAndPlaysAScenario()
     {
         Start();
         // a standard game against a human first: the campaign's opponent is still the computer
@@ -85,7 +86,7 @@ public class MenuJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job9_StandardChessAgainstHumanOrComputer()
+    public void StandardChessAgainstHumanOrComputer()
     {
         Start();
         Play(Launch);
@@ -111,7 +112,7 @@ public class MenuJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job10_DemoBuildOffersSixChallenges()
+    public void DemoBuildOffersSixChallenges()
     {
         Start(isDemo: true);
         Assert.Contains("txtProfile: Challenges", Play(Launch + "print"));
@@ -144,7 +145,7 @@ public class MenuJobsTests : SceneJobTest
     }
 
     [Fact]
-    public void Job11_AppKeysAndSettings()
+    public void AppKeysAndSettings()
     {
         Start();
         Play(Launch + "key P");

@@ -1,4 +1,4 @@
-// Job 14: the title menu, the battle options and controls menus, the scenario list, the battle menu
+// The title menu, the battle options and controls menus, the scenario list, the battle menu
 // canvas, the HUD message pages, a checkbox for an app setting and a text field, clicked through the
 // UI camera's cursor.
 using System.Linq;
@@ -25,7 +25,7 @@ public class OtherMenusTests : JobTest
         GameObject edit = null;
         LoadScene("CastleDev", () =>
         {
-            // App serves its methods here; its launch menu and app keys (Start, Update) are jobs 1 and 11
+            // App serves its methods here; its launch menu and app keys (Start, Update) are tested elsewhere
             Add<App>("App").enabled = false;
             GameObject worldCamera = Obj("WorldCamera");
             worldCamera.AddComponent<Camera>().cullingMask = 0;

@@ -1,4 +1,4 @@
-// Job 13: the trailer manager loads the scene of a number key and Escape returns; the CIN_* scripts
+// The trailer manager loads the scene of a number key and Escape returns; the CIN_* scripts
 // build and fill boards and move their cameras and props.
 using System.Linq;
 using UnityEngine;
