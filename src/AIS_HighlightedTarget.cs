@@ -29,7 +29,7 @@ public class AIS_HighlightedTarget : ActorInterfaceFiniteState {
             actorInterface.chessPiece.uniformAssets.CaptureGlowPrefab,
             transform.position,
             actorInterface.chessPiece.uniformAssets.CaptureGlowPrefab.transform.rotation
-        ) as GameObject;
+        );
 
         actorInterface.chessPiece.GetTile().SetIcon(ETileIcon.None);
 

@@ -15,7 +15,7 @@ public class AIS_HoldingActor : ActorInterfaceFiniteState {
             actorInterface.chessPiece.uniformAssets.SelectGlowPrefab,
             transform.position,
             actorInterface.chessPiece.uniformAssets.SelectGlowPrefab.transform.rotation
-        ) as GameObject;
+        );
 
         // lock camera
         BattleCamera.Instance.SetCameraLocked(true);

@@ -16,7 +16,7 @@ public class AIS_SelectedActor : ActorInterfaceFiniteState {
             actorInterface.chessPiece.uniformAssets.SelectGlowPrefab,
             transform.position,
             actorInterface.chessPiece.uniformAssets.SelectGlowPrefab.transform.rotation
-        ) as GameObject;
+        );
 
         // mark that the actor is selected, used to grant battle cursor priority in checks for hitting things
         actorInterface.chessPiece.isSelected = true;

@@ -15,7 +15,7 @@ public class BattleAssets : MonoBehaviour {
 	}
 
 	void Spawn ( GameObject prefab ) {
-		GameObject go = (GameObject) Instantiate( prefab );
+		GameObject go = Instantiate( prefab );
 		go.transform.parent = transform;
 	}
 }

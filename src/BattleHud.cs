@@ -275,7 +275,7 @@ public class BattleHud : Menu {
 		topListButtonPosition = listButtonPrefab.transform.position;
 		for (int i = 0; i < buttonCount; ++i) {
 			Vector3 newButtonPosition = topListButtonPosition + (Vector3.down * listButtonOffsetY * i);
-			GameObject clone = Instantiate(listButtonPrefab, newButtonPosition, listButtonPrefab.transform.rotation) as GameObject;
+			GameObject clone = Instantiate(listButtonPrefab, newButtonPosition, listButtonPrefab.transform.rotation);
 			clone.transform.parent = transform;
 			menuButtons[i] = clone.GetComponent<BattleMenuButton>();
 			menuButtons[i].Initialize(this, (EBattleMenuOption) (i + 2));
