@@ -55,14 +55,14 @@ public class BattleData : MonoBehaviour {
 
 	public ChessPiece[] GetChessPiecesBetweenBoardCoordinates ( BoardCoordinates beginCoordinates, BoardCoordinates endCoordinates, bool includeBegin, bool includeEnd ) {
 		ArrayList tiles = Board.Instance.GetTilesBetweenBoardCoordinates( beginCoordinates, endCoordinates, includeBegin, includeEnd );
-		ArrayList list = new ArrayList();
+		ArrayList chessPiecesBetween = new ArrayList();
 		for ( int i=0; i<tiles.Count; i++ ) {
 			ChessPiece chessPiece = GetChessPieceAtCoordinates( ( (Tile) tiles[ i ] ).boardCoordinates );
 			if ( chessPiece != null ) {
-				list.Add( chessPiece );
+				chessPiecesBetween.Add( chessPiece );
 			}
 		}
-		return (ChessPiece[]) list.ToArray( typeof( ChessPiece ) );
+		return (ChessPiece[]) chessPiecesBetween.ToArray( typeof( ChessPiece ) );
 	}
 
 	public BattleAction GetCurrentBattleAction () {
