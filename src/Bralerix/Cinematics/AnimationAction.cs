@@ -86,8 +86,8 @@ namespace Bralerix.Cinematics
 				}
 				return;
 			}
-			float num = animation[playClip.name].time * 60f;
-			if (num < beginMoveFrame)
+			float frame = animation[playClip.name].time * animationFps;
+			if (frame < beginMoveFrame)
 			{
 				if (move)
 				{
@@ -95,13 +95,13 @@ namespace Bralerix.Cinematics
 				}
 				return;
 			}
-			if (num >= beginMoveFrame && num <= endMoveFrame)
+			if (frame >= beginMoveFrame && frame <= endMoveFrame)
 			{
 				if (move)
 				{
-					float num2 = (num - beginMoveFrame) / (endMoveFrame - beginMoveFrame);
-					targetObject.transform.position = Vector3.Lerp(beginPosition, endPosition, motionCurveForward.Evaluate(num2));
-					targetObject.transform.position = new Vector3(targetObject.transform.position.x, beginPosition.y + moveHeight * motionCurveUp.Evaluate(num2), targetObject.transform.position.z);
+					float movePercent = (frame - beginMoveFrame) / (endMoveFrame - beginMoveFrame);
+					targetObject.transform.position = Vector3.Lerp(beginPosition, endPosition, motionCurveForward.Evaluate(movePercent));
+					targetObject.transform.position = new Vector3(targetObject.transform.position.x, beginPosition.y + moveHeight * motionCurveUp.Evaluate(movePercent), targetObject.transform.position.z);
 				}
 				return;
 			}
