@@ -144,7 +144,7 @@ public class BattleMenuCanvas : Menu {
 		buttons[1].Initialize(this, EBattleMenuOption.Toggle);
 
 		for (int i = 2; i < buttonCount; ++i) {
-			GameObject clone = Instantiate(battleMenuListButton, battleMenuListButton.transform.localPosition, Quaternion.identity) as GameObject;
+			GameObject clone = Instantiate(battleMenuListButton, battleMenuListButton.transform.localPosition, Quaternion.identity);
 			RectTransform rect = clone.GetComponent<RectTransform>();
 			rect.SetParent(listContainer.transform, false);
 			rect.localPosition = new Vector2(0, rect.sizeDelta.y * -(i - 1));

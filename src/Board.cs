@@ -44,7 +44,7 @@ public class Board : MonoBehaviour {
         tiles = new Tile[sizeX, sizeY];
         for (int x = 0; x < sizeX; x++) {
             for (int y = 0; y < sizeY; y++) {
-                GameObject tileObject = (GameObject)Instantiate(tilePrefab, transform.position, tilePrefab.transform.rotation);
+                GameObject tileObject = Instantiate(tilePrefab, transform.position, tilePrefab.transform.rotation);
                 tileObject.name = "Tile " + x + "," + y;
                 tileObject.transform.parent = transform;
                 tileObject.GetComponent<Renderer>().material.SetColor("_Color", (x + y) % 2 == 0 ? darkTileColor : lightTileColor);

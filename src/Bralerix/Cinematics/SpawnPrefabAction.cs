@@ -41,7 +41,7 @@ namespace Bralerix.Cinematics {
                 if(useTransformRotation) {
                     rotation = targetTransform.rotation;
                 }
-                GameObject instance = (GameObject)Instantiate(prefab, targetTransform.position, rotation);
+                GameObject instance = Instantiate(prefab, targetTransform.position, rotation);
                 instance.transform.localPosition += localOffset;
                 if (setTargetAsParent) {
                     instance.transform.parent = targetTransform;
