@@ -55,12 +55,12 @@ public class BattlePath {
 	/// The ChessPieces standing between the ChessPiece and the enemy King, nearest first; a lone one is pinned
 	/// </summary>
 	public ArrayList GetChessPiecesInPathToEnemyKing () {
-		ArrayList list = new ArrayList();
+		ArrayList piecesInPath = new ArrayList();
 		for ( int i=0; i<enemyKingIndex; i++ ) {
 			if ( chessPieces[ i ] != null ) {
-				list.Add( chessPieces[ i ] );
+				piecesInPath.Add( chessPieces[ i ] );
 			}
 		}
-		return list;
+		return piecesInPath;
 	}
 }

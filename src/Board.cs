@@ -82,7 +82,7 @@ public class Board : MonoBehaviour {
     }
 
     public ArrayList GetTilesBetweenBoardCoordinates(BoardCoordinates beginCoordinates, BoardCoordinates endCoordinates, bool includeBegin, bool includeEnd) {
-        ArrayList list = new ArrayList();
+        ArrayList tilesBetween = new ArrayList();
         int directionX = System.Math.Sign(endCoordinates.x - beginCoordinates.x);
         int directionY = System.Math.Sign(endCoordinates.y - beginCoordinates.y);
         int steps = System.Math.Max(Mathf.Abs(endCoordinates.x - beginCoordinates.x), Mathf.Abs(endCoordinates.y - beginCoordinates.y));
@@ -92,21 +92,21 @@ public class Board : MonoBehaviour {
 
             Tile tile = GetTileAtXY(beginCoordinates.x + directionX * i, beginCoordinates.y + directionY * i);
             if (tile) {
-                list.Add(tile);
+                tilesBetween.Add(tile);
             }
         }
-        return list;
+        return tilesBetween;
     }
 
     public ArrayList GetTilesInDirection(BoardCoordinates beginCoordinates, int directionX, int directionY, int count, bool includeBegin) {
-        ArrayList list = new ArrayList();
+        ArrayList tilesInDirection = new ArrayList();
         for (int i = includeBegin ? 0 : 1; i <= count; i++) {
             Tile tile = GetTileAtXY(beginCoordinates.x + directionX * i, beginCoordinates.y + directionY * i);
             if (tile) {
-                list.Add(tile);
+                tilesInDirection.Add(tile);
             }
         }
-        return list;
+        return tilesInDirection;
     }
 
     /// <summary>
