@@ -27,9 +27,7 @@ public class SetSunLight : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.T))
 			lighton = !lighton;
 
-        Vector3 moveop = Camera.main.transform.position;
-
-        worldProbe.transform.position = moveop;
+        worldProbe.transform.position = Camera.main.transform.position;
 
         water.material.mainTextureOffset = new Vector2(Time.time / 100.0f, 0);
         water.material.SetTextureOffset("_DetailAlbedoMap", new Vector2(0, Time.time / 80.0f));
