@@ -17,11 +17,11 @@ public class BS_ActionCastle : BattleFiniteState
         BattleAction ba = BattleData.Instance.GetCurrentBattleAction();
 
         ChessPiece primary = ba.primaryChessPiece;
-        kingFSM = (SoldierFSM) primary.GetComponent<SoldierFSM>();
+        kingFSM = primary.GetComponent<SoldierFSM>();
         kingFSM.MoveToTile(ba.primaryEndTile, false);
 
         ChessPiece secondary = ba.secondaryChessPiece;
-        rookFSM = (SoldierFSM)secondary.GetComponent<SoldierFSM>();
+        rookFSM = secondary.GetComponent<SoldierFSM>();
         rookFSM.MoveToTile(ba.secondaryEndTile, false);
     }
 

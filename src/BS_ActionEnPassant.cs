@@ -18,7 +18,7 @@ public class BS_ActionEnPassant : BattleFiniteState
         ChessPiece primary = ba.primaryChessPiece;
         ChessPiece target = ba.targetChessPiece;
 
-        soldierFSM = (SoldierFSM)primary.GetComponent<SoldierFSM>();
+        soldierFSM = primary.GetComponent<SoldierFSM>();
         soldierFSM.MoveToTile(ba.primaryEndTile, false);
         activeCommander.CaptureChessPiece(target);
     }

@@ -16,7 +16,7 @@ public class BS_ActionMove : BattleFiniteState
         BattleAction ba = BattleData.Instance.GetCurrentBattleAction();
         Tile toTile = ba.primaryEndTile;
 
-        primarySoldierFSM = (SoldierFSM) ba.primaryChessPiece.GetComponent<SoldierFSM>();
+        primarySoldierFSM = ba.primaryChessPiece.GetComponent<SoldierFSM>();
         primarySoldierFSM.MoveToTile(toTile, false);
     }
 

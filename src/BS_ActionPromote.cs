@@ -21,7 +21,7 @@ public class BS_ActionPromote : BattleFiniteState
 
         Tile primaryTile = currentBattleAction.primaryBeginTile;
 
-        pawnPromotionFXObject = (GameObject)
+        pawnPromotionFXObject =
         Instantiate(SharedChessPieceAssets.Instance.pawnPromotionFXPrefab,
             primaryTile.GetTopPosition(), SharedChessPieceAssets.Instance.pawnPromotionFXPrefab.transform.rotation);
 
