@@ -129,28 +129,28 @@ public class BS_TurnBegin : BattleFiniteState {
 	}
 
 	private ArrayList GetListOfChessPiecesThatCanCaptureKing () {
-		ArrayList list = new ArrayList();
+		ArrayList kingAttackers = new ArrayList();
 		ChessPiece king = activeCommander.GetKing();
 		if ( king != null ) {
 			foreach ( ChessPiece chessPiece in inactiveCommander.pieces ) {
 				if ( chessPiece.CanCaptureAtBoardCoordinates( king.boardCoordinates ) ) {
-					list.Add( chessPiece );
+					kingAttackers.Add( chessPiece );
 				}
 			}
 		}
-		return list;
+		return kingAttackers;
 	}
 
 	private ArrayList GetListOfPathsThatContainKing () {
-		ArrayList list = new ArrayList();
+		ArrayList pathsWithKing = new ArrayList();
 		foreach ( ChessPiece chessPiece in inactiveCommander.pieces ) {
 			foreach ( BattlePath battlePath in chessPiece.battlePaths ) {
 				if ( battlePath.containsEnemyKing ) {
-					list.Add( battlePath );
+					pathsWithKing.Add( battlePath );
 				}
 			}
 		}
-		return list;
+		return pathsWithKing;
 	}
 	
 	private void RemoveActionsThatDoNotPreventCheckmate () {

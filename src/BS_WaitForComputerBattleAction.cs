@@ -89,16 +89,16 @@ public class BS_WaitForComputerBattleAction : BattleFiniteState {
 	}
 
 	private void BuildBattleActionArray ( Commander commander, out BattleAction[] battleActionArray ) {
-		ArrayList list = new ArrayList();
+		ArrayList battleActions = new ArrayList();
 		for ( int i=0; i<commander.pieces.Length; i++ ) {
 			for ( int j=0; j<commander.pieces[ i ].actionList.Count; j++ ) {
-				list.Add( (BattleAction) commander.pieces[ i ].actionList[ j ] );
+				battleActions.Add( (BattleAction) commander.pieces[ i ].actionList[ j ] );
 			}
 		}
 		
-		battleActionArray = new BattleAction[ list.Count ];
+		battleActionArray = new BattleAction[ battleActions.Count ];
 		for ( int i=0; i<battleActionArray.Length; i++ ) {
-			battleActionArray[ i ] = (BattleAction) list[ i ];
+			battleActionArray[ i ] = (BattleAction) battleActions[ i ];
 		}
 	}
 }
