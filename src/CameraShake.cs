@@ -10,7 +10,7 @@ public class CameraShake : MonoBehaviour
 
 	private float shakeDuration;
 
-	public void Shake(float duration = 0.5f)
+	public void Shake(float duration = standardDuration)
 	{
 		shakeTimer = duration;
 		shakeDuration = duration;
@@ -29,9 +29,9 @@ public class CameraShake : MonoBehaviour
 		{
 			shakeTimer = 0f;
 		}
-		float num = (shakeTimer / shakeDuration) * 0.025f;
-		base.transform.position += Random.insideUnitSphere * num;
-		base.transform.rotation = new Quaternion(base.transform.rotation.x + Random.Range(0f - num, num) * 0.2f, base.transform.rotation.y + Random.Range(0f - num, num) * 0.2f, base.transform.rotation.z + Random.Range(0f - num, num) * 0.2f, base.transform.rotation.w + Random.Range(0f - num, num) * 0.2f);
+		float intensity = (shakeTimer / shakeDuration) * baseIntensity;
+		base.transform.position += Random.insideUnitSphere * intensity;
+		base.transform.rotation = new Quaternion(base.transform.rotation.x + Random.Range(0f - intensity, intensity) * 0.2f, base.transform.rotation.y + Random.Range(0f - intensity, intensity) * 0.2f, base.transform.rotation.z + Random.Range(0f - intensity, intensity) * 0.2f, base.transform.rotation.w + Random.Range(0f - intensity, intensity) * 0.2f);
 		if (shakeTimer == 0f)
 		{
 			base.enabled = false;
