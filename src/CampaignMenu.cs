@@ -216,7 +216,7 @@ public class CampaignMenu : Menu
 		}
 		
 		// Construct the prefab group for the enum givens
-		pieceTrayObjectCurrent = (GameObject)Instantiate( pieceTrayPrefab );
+		pieceTrayObjectCurrent = Instantiate( pieceTrayPrefab );
 		pieceTrayObjectCurrent.transform.parent = transform;
 		CampaignMenuPieceTray pieceTray = pieceTrayObjectCurrent.GetComponent<CampaignMenuPieceTray>();
 		pieceTray.SetPieceInfo(pieceType);

@@ -278,7 +278,7 @@ public class CampaignVictoryMenu : Menu
 
 		// Spawn an effect
 		for( int i=0; i<coinEffectPrefabs.Length; i++ ){
-			GameObject effect = (GameObject)Instantiate( coinEffectPrefabs[i], coinObject.transform.position + Vector3.forward, coinEffectPrefabs[i].transform.rotation);
+			GameObject effect = Instantiate( coinEffectPrefabs[i], coinObject.transform.position + Vector3.forward, coinEffectPrefabs[i].transform.rotation);
 			effect.layer = LayerMask.NameToLayer("UI");
 		}
 
