@@ -22,7 +22,7 @@ public class CIN_Puzzles : MonoBehaviour
 
 		public void Initialize()
 		{
-			pieces = new GameObject[piecePrefabs.Length, 6];
+			pieces = new GameObject[piecePrefabs.Length, pieceCount];
 			Quaternion rotation = Quaternion.Euler(Vector3.up * 90f);
 			if (isDark)
 			{
@@ -30,7 +30,7 @@ public class CIN_Puzzles : MonoBehaviour
 			}
 			for (int i = 0; i < 6; i++)
 			{
-				for (int j = 0; j < 6; j++)
+				for (int j = 0; j < pieceCount; j++)
 				{
 					pieces[i, j] = UnityEngine.Object.Instantiate(piecePrefabs[i], offscreenPosition, rotation);
 				}
@@ -42,7 +42,7 @@ public class CIN_Puzzles : MonoBehaviour
 		{
 			for (int i = 0; i < 6; i++)
 			{
-				for (int j = 0; j < 6; j++)
+				for (int j = 0; j < pieceCount; j++)
 				{
 					pieces[i, j].transform.position = offscreenPosition;
 				}
@@ -124,11 +124,10 @@ public class CIN_Puzzles : MonoBehaviour
 		if (useDynamicLight)
 		{
 			lightTimer += 1f;
-			float num = Mathf.Clamp01(lightTimer / lightTimerSteps);
-			Color color = lightGradient.Evaluate(num);
-			lightTransform.GetComponent<Light>().color = color;
-			lightTransform.rotation = Quaternion.Euler(Vector3.Lerp(beginLightRot, endLightRot, num));
-			RenderSettings.ambientIntensity = ambientIntensityCurve.Evaluate(num);
+			float percent = Mathf.Clamp01(lightTimer / lightTimerSteps);
+			lightTransform.GetComponent<Light>().color = lightGradient.Evaluate(percent);
+			lightTransform.rotation = Quaternion.Euler(Vector3.Lerp(beginLightRot, endLightRot, percent));
+			RenderSettings.ambientIntensity = ambientIntensityCurve.Evaluate(percent);
 		}
 	}
 
@@ -145,33 +144,31 @@ public class CIN_Puzzles : MonoBehaviour
 		}
 		cameraPivot.transform.Rotate(Vector3.up * rotationSpeed * Time.deltaTime);
 		pitchTimer += Time.deltaTime;
-		float num = Mathf.Clamp01(pitchTimer / cameraPitchDuration);
-		num = cameraPitchCurve.Evaluate(num);
-		Vector3 euler = new Vector3(num * maxCameraPitch, 0f, 0f);
+		float pitchPercent = Mathf.Clamp01(pitchTimer / cameraPitchDuration);
+		pitchPercent = cameraPitchCurve.Evaluate(pitchPercent);
+		Vector3 euler = new Vector3(pitchPercent * maxCameraPitch, 0f, 0f);
 		cameraPitchTransform.localRotation = Quaternion.Euler(euler);
 		countdown -= Time.deltaTime;
 		if (countdown <= 0f)
 		{
 			AdvanceLight();
 			countdown = duration;
-			int num2 = UnityEngine.Random.Range(0, sizes.Length);
-			int num3 = UnityEngine.Random.Range(0, sizes.Length);
-			int num4 = sizes[num2];
-			int num5 = sizes[num3];
-			Board.Instance.Initialize(num4, num5);
+			int sizeX = sizes[UnityEngine.Random.Range(0, sizes.Length)];
+			int sizeY = sizes[UnityEngine.Random.Range(0, sizes.Length)];
+			Board.Instance.Initialize(sizeX, sizeY);
 			Board.Instance.MoveTilesIntoPlace(0f, 0.2f);
 			openSpaces = new List<Pair>();
-			for (int i = 0; i < num4; i++)
+			for (int i = 0; i < sizeX; i++)
 			{
-				for (int j = 0; j < num5; j++)
+				for (int j = 0; j < sizeY; j++)
 				{
-					Pair item = default(Pair);
-					item.x = i;
-					item.y = j;
-					openSpaces.Add(item);
+					Pair space = default(Pair);
+					space.x = i;
+					space.y = j;
+					openSpaces.Add(space);
 				}
 			}
-			int area = num4 * num5;
+			int area = sizeX * sizeY;
 			SpawnPieces(light, area);
 			SpawnPieces(dark, area);
 		}
@@ -180,39 +177,39 @@ public class CIN_Puzzles : MonoBehaviour
 	private void SpawnPieces(Army army, int area)
 	{
 		army.Reset();
-		int num = (int)UnityEngine.Random.Range((float)area * 0.1f, (float)area * 0.25f);
-		if (num < 2)
+		int spawnCount = (int)UnityEngine.Random.Range(area * 0.1f, area * 0.25f);
+		if (spawnCount < 2)
 		{
-			num = 2;
+			spawnCount = 2;
 		}
-		bool flag = false;
-		List<int> list = new List<int>();
-		list.Add(0);
-		list.Add(1);
-		list.Add(2);
-		list.Add(3);
-		list.Add(4);
-		list.Add(5);
+		bool kingPlaced = false;
+		List<int> pieceIds = new List<int>();
+		pieceIds.Add(0);
+		pieceIds.Add(1);
+		pieceIds.Add(2);
+		pieceIds.Add(3);
+		pieceIds.Add(4);
+		pieceIds.Add(5);
 		int[] used = new int[6];
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < spawnCount; i++)
 		{
-			int index = UnityEngine.Random.Range(0, list.Count);
-			int num2 = list[index];
-			if (num2 == 1 && !flag)
+			int index = UnityEngine.Random.Range(0, pieceIds.Count);
+			int pieceId = pieceIds[index];
+			if (pieceId == 1 && !kingPlaced)
 			{
-				list.Remove(num2);
-				flag = true;
+				pieceIds.Remove(pieceId);
+				kingPlaced = true;
 			}
-			used[num2]++;
-			if (used[num2] == 6)
+			used[pieceId]++;
+			if (used[pieceId] == 6)
 			{
-				list.Remove(num2);
+				pieceIds.Remove(pieceId);
 			}
-			int index2 = UnityEngine.Random.Range(0, openSpaces.Count);
-			Pair pair = openSpaces[index2];
-			openSpaces.RemoveAt(index2);
+			int spaceIndex = UnityEngine.Random.Range(0, openSpaces.Count);
+			Pair pair = openSpaces[spaceIndex];
+			openSpaces.RemoveAt(spaceIndex);
 			Vector3 position = Board.Instance.GetBoardPositionAtXY(pair.x, pair.y);
-			army.PutPieceInPosition(num2, position);
+			army.PutPieceInPosition(pieceId, position);
 		}
 	}
 }
