@@ -21,7 +21,7 @@ public class CIN_StandardChessReveal : MonoBehaviour
 
 		public void Initialize()
 		{
-			pieces = new GameObject[piecePrefabs.Length, 8];
+			pieces = new GameObject[piecePrefabs.Length, pieceCount];
 			Quaternion rotation = Quaternion.Euler(Vector3.up * 90f);
 			if (isDark)
 			{
@@ -29,7 +29,7 @@ public class CIN_StandardChessReveal : MonoBehaviour
 			}
 			for (int i = 0; i < 6; i++)
 			{
-				for (int j = 0; j < 8; j++)
+				for (int j = 0; j < pieceCount; j++)
 				{
 					pieces[i, j] = UnityEngine.Object.Instantiate(piecePrefabs[i], offscreenPosition, rotation);
 					if (i == 0)
@@ -45,7 +45,7 @@ public class CIN_StandardChessReveal : MonoBehaviour
 		{
 			for (int i = 0; i < 6; i++)
 			{
-				for (int j = 0; j < 8; j++)
+				for (int j = 0; j < pieceCount; j++)
 				{
 					pieces[i, j].transform.position = offscreenPosition;
 				}
@@ -61,11 +61,11 @@ public class CIN_StandardChessReveal : MonoBehaviour
 
 		public void PutChessPieceAtXY(EChessPieceType pieceType, int x, int y)
 		{
-			int num = (int)pieceType - 1;
+			int pieceId = (int)pieceType - 1;
 			Tile tileAtXY = Board.Instance.GetTileAtXY(x, y);
-			pieces[num, usedId[num]].transform.position = tileAtXY.GetTopPosition();
-			pieces[num, usedId[num]].transform.parent = tileAtXY.transform;
-			usedId[num]++;
+			pieces[pieceId, usedId[pieceId]].transform.position = tileAtXY.GetTopPosition();
+			pieces[pieceId, usedId[pieceId]].transform.parent = tileAtXY.transform;
+			usedId[pieceId]++;
 		}
 	}
 
@@ -134,10 +134,10 @@ public class CIN_StandardChessReveal : MonoBehaviour
 			}
 			timer += Time.deltaTime;
 			float t = Mathf.Clamp01(timer / titleDuration);
-			float t2 = titleCurve.Evaluate(t);
-			Camera.main.transform.position = Vector3.Lerp(titleBeginPos, titleEndPos, t2);
-			Camera.main.transform.rotation = Quaternion.Lerp(Quaternion.Euler(titleBeginRot), Quaternion.Euler(titleEndRot), t2);
-			Camera.main.fieldOfView = Mathf.Lerp(titleBeginFOV, titleEndFOV, t2);
+			float titlePercent = titleCurve.Evaluate(t);
+			Camera.main.transform.position = Vector3.Lerp(titleBeginPos, titleEndPos, titlePercent);
+			Camera.main.transform.rotation = Quaternion.Lerp(Quaternion.Euler(titleBeginRot), Quaternion.Euler(titleEndRot), titlePercent);
+			Camera.main.fieldOfView = Mathf.Lerp(titleBeginFOV, titleEndFOV, titlePercent);
 		}
 		else if (!isRunning)
 		{
@@ -150,10 +150,9 @@ public class CIN_StandardChessReveal : MonoBehaviour
 		else
 		{
 			timer += Time.deltaTime;
-			float t3 = Mathf.Clamp01(timer / boardDuration);
-			float t4 = boardCurve.Evaluate(t3);
-			Camera.main.transform.position = Vector3.Lerp(cameraBeginPos, cameraEndPos, t4);
-			Camera.main.transform.rotation = Quaternion.Lerp(Quaternion.Euler(cameraBeginRotation), Quaternion.Euler(cameraEndRotation), t4);
+			float boardPercent = boardCurve.Evaluate(Mathf.Clamp01(timer / boardDuration));
+			Camera.main.transform.position = Vector3.Lerp(cameraBeginPos, cameraEndPos, boardPercent);
+			Camera.main.transform.rotation = Quaternion.Lerp(Quaternion.Euler(cameraBeginRotation), Quaternion.Euler(cameraEndRotation), boardPercent);
 			if (Input.GetKeyDown(KeyCode.Space))
 			{
 				Board.Instance.SnapTilesIntoPlace();
@@ -173,33 +172,33 @@ public class CIN_StandardChessReveal : MonoBehaviour
 
 	private void SpawnPieces(Army army)
 	{
-		int num = 0;
-		int num2 = 1;
+		int backRow = 0;
+		int pawnRow = 1;
 		if (army.isDark)
 		{
-			num = 7;
-			num2 = 6;
+			backRow = 7;
+			pawnRow = 6;
 		}
 		for (int i = 0; i < 8; i++)
 		{
-			army.PutChessPieceAtXY(EChessPieceType.Pawn, i, num2);
+			army.PutChessPieceAtXY(EChessPieceType.Pawn, i, pawnRow);
 		}
-		army.PutChessPieceAtXY(EChessPieceType.Rook, 0, num);
-		army.PutChessPieceAtXY(EChessPieceType.Knight, 1, num);
-		army.PutChessPieceAtXY(EChessPieceType.Bishop, 2, num);
+		army.PutChessPieceAtXY(EChessPieceType.Rook, 0, backRow);
+		army.PutChessPieceAtXY(EChessPieceType.Knight, 1, backRow);
+		army.PutChessPieceAtXY(EChessPieceType.Bishop, 2, backRow);
 		if (army.isDark)
 		{
-			army.PutChessPieceAtXY(EChessPieceType.Queen, 3, num);
-			army.PutChessPieceAtXY(EChessPieceType.King, 4, num);
+			army.PutChessPieceAtXY(EChessPieceType.Queen, 3, backRow);
+			army.PutChessPieceAtXY(EChessPieceType.King, 4, backRow);
 		}
 		else
 		{
-			army.PutChessPieceAtXY(EChessPieceType.King, 4, num);
-			army.PutChessPieceAtXY(EChessPieceType.Queen, 3, num);
+			army.PutChessPieceAtXY(EChessPieceType.King, 4, backRow);
+			army.PutChessPieceAtXY(EChessPieceType.Queen, 3, backRow);
 		}
-		army.PutChessPieceAtXY(EChessPieceType.Bishop, 5, num);
-		army.PutChessPieceAtXY(EChessPieceType.Knight, 6, num);
-		army.PutChessPieceAtXY(EChessPieceType.Rook, 7, num);
+		army.PutChessPieceAtXY(EChessPieceType.Bishop, 5, backRow);
+		army.PutChessPieceAtXY(EChessPieceType.Knight, 6, backRow);
+		army.PutChessPieceAtXY(EChessPieceType.Rook, 7, backRow);
 	}
 
 	private void PlayVO()
