@@ -52,7 +52,7 @@ public class ChessboardGizmo : MonoBehaviour {
 		// it.
 		newPosition = newPosition + Vector3.up * 0.01f;
 
-		GameObject newIcon = (GameObject)Instantiate(chessPieceIconPrefab,newPosition,this.transform.rotation);
+		GameObject newIcon = Instantiate(chessPieceIconPrefab,newPosition,this.transform.rotation);
 
 
 		ChessPieceIcon iconManager = newIcon.GetComponent<ChessPieceIcon>();

@@ -22,7 +22,7 @@ public class Commander : MonoBehaviour
     public void AddChessPiece(EChessPieceType type, int x, int y)
     {
         GameObject newSoldierPrefab = SoldierPrefabs.Instance.GetChessPieceObject(type);
-        GameObject newSoldier = (GameObject)Instantiate(newSoldierPrefab, Vector3.zero, newSoldierPrefab.transform.rotation);
+        GameObject newSoldier = Instantiate(newSoldierPrefab, Vector3.zero, newSoldierPrefab.transform.rotation);
         ChessPiece chessPiece = newSoldier.GetComponent<ChessPiece>();
         chessPiece.InstantMoveTo(x, y);
         chessPiece.SetCommander(this);
