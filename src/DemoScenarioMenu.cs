@@ -64,7 +64,7 @@ public class DemoScenarioMenu : Menu {
 	}
 
 	private IEnumerator RiseIntoView() {
-		Vector3 beginPosition = Vector3.down * 2.0f;
+		Vector3 beginPosition = Vector3.down * downOffset;
 		Vector3 endPosition = Vector3.zero;
 		
 		float timer = 0;
@@ -88,7 +88,7 @@ public class DemoScenarioMenu : Menu {
 
 	private IEnumerator SinkAndDestroy() {
 		Vector3 beginPosition = Vector3.zero;
-		Vector3 endPosition = Vector3.down * 2.0f;
+		Vector3 endPosition = Vector3.down * downOffset;
 
 		float timer = 0;
 		
@@ -115,7 +115,7 @@ public class DemoScenarioMenu : Menu {
 	private void Awake() {
 		infoTraysB = new DiageticInfoTray[infoTraysA.Length];
 		for (int i = 0; i < infoTraysA.Length; i++) {
-			GameObject newObject = (GameObject)Instantiate(infoTraysA[i].gameObject, infoTraysA[i].transform.position, infoTraysA[i].transform.rotation);
+			GameObject newObject = Instantiate(infoTraysA[i].gameObject, infoTraysA[i].transform.position, infoTraysA[i].transform.rotation);
 			newObject.transform.parent = transform;
 			infoTraysB[i] = newObject.GetComponent<DiageticInfoTray>();
 			infoTraysB[i].SnapToLowPosition();
@@ -124,7 +124,7 @@ public class DemoScenarioMenu : Menu {
 		scenarioTrayA = new ScenarioTrayCollection(infoTraysA);
 		scenarioTrayB = new ScenarioTrayCollection(infoTraysB);
 		
-		transform.position = Vector3.down * 2;
+		transform.position = Vector3.down * downOffset;
 	}
 
 	private void ShowDemoScenario(int newScenarioId, bool skipTransition = false) {
