@@ -44,9 +44,9 @@ public class FreeMoveCamera : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = new GameObject("Main Camera Pivot");
-		gameObject.transform.position = Camera.main.transform.position;
-		camPivot = gameObject.transform;
+		GameObject pivotObject = new GameObject("Main Camera Pivot");
+		pivotObject.transform.position = Camera.main.transform.position;
+		camPivot = pivotObject.transform;
 		camTilt = Camera.main.transform;
 		camTilt.parent = camPivot;
 		camTilt.rotation = Quaternion.identity;
@@ -156,12 +156,12 @@ public class FreeMoveCamera : MonoBehaviour
 			camPivot.transform.position += camPivot.forward * verticalInput * Time.deltaTime * moveSpeed;
 		}
 		camPivot.transform.position += camPivot.right * horizontalInput * Time.deltaTime * moveSpeed;
-		float num = Input.GetAxis("Mouse ScrollWheel") * Time.deltaTime * fovSpeed * -1f;
+		float fovChange = Input.GetAxis("Mouse ScrollWheel") * Time.deltaTime * fovSpeed * -1f;
 		if (inputSlow)
 		{
-			num *= slowFactor;
+			fovChange *= slowFactor;
 		}
-		Camera.main.fieldOfView = Mathf.Clamp(Camera.main.fieldOfView + num, fovMin, fovMax);
+		Camera.main.fieldOfView = Mathf.Clamp(Camera.main.fieldOfView + fovChange, fovMin, fovMax);
 		if (Input.GetKeyDown(KeyCode.S))
 		{
 			for (int j = 0; j < hideOnScreenshot.Length; j++)
@@ -176,10 +176,10 @@ public class FreeMoveCamera : MonoBehaviour
 	{
 		if (takeScreenshot)
 		{
-			int num = PlayerPrefs.GetInt("ChessHeroesScreenshotIndex");
-			num++;
-			PlayerPrefs.SetInt("ChessHeroesScreenshotIndex", num);
-			Application.CaptureScreenshot("ChessHeroes" + num.ToString("D3") + ".png", 2);
+			int screenshotIndex = PlayerPrefs.GetInt("ChessHeroesScreenshotIndex");
+			screenshotIndex++;
+			PlayerPrefs.SetInt("ChessHeroesScreenshotIndex", screenshotIndex);
+			Application.CaptureScreenshot("ChessHeroes" + screenshotIndex.ToString("D3") + ".png", 2);
 			screenshotComplete = true;
 			takeScreenshot = false;
 		}

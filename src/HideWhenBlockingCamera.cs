@@ -11,22 +11,22 @@ public class HideWhenBlockingCamera : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = false;
+		bool hideEnabled = false;
 		if (ViewManager.Instance == null)
 		{
-			flag = true;
+			hideEnabled = true;
 		}
 		else
 		{
-			flag = ViewManager.Instance.hideWhenBlockingCamera;
+			hideEnabled = ViewManager.Instance.hideWhenBlockingCamera;
 		}
-		if (flag)
+		if (hideEnabled)
 		{
-			float num = Vector3.Distance(Camera.main.transform.position, Vector3.zero);
+			float centreDistance = Vector3.Distance(Camera.main.transform.position, Vector3.zero);
 			for (int i = 0; i < renderers.Length; i++)
 			{
-				float num2 = Vector3.Distance(Camera.main.transform.position, renderers[i].transform.position);
-				renderers[i].enabled = num2 > num;
+				float rendererDistance = Vector3.Distance(Camera.main.transform.position, renderers[i].transform.position);
+				renderers[i].enabled = rendererDistance > centreDistance;
 			}
 		}
 	}
