@@ -212,7 +212,7 @@ public class ExpandingListItem : MonoBehaviour
 			childListItems = new ExpandingListItem[count];
 			for (int i = 0; i < count; i++)
 			{
-				GameObject childListItemObject = (GameObject)Instantiate(ChildListObjectPrefab);
+				GameObject childListItemObject = Instantiate(ChildListObjectPrefab);
 				childListItems[i] = childListItemObject.GetComponent<ExpandingListItem>();
 				childListItems[i].Initialize(i, count - i - 1, this, expandingListManager);
 			}
@@ -267,10 +267,10 @@ public class ExpandingListItem : MonoBehaviour
 		Vector3 position = anchorPosition;
 		position += Vector3.left * size.x * 0.5f;
 		position += Vector3.forward * size.z * 0.5f;
-		position += Vector3.forward * (float)offsetCount * size.z;
+		position += Vector3.forward * offsetCount * size.z;
 		transform.position = position;
 		idlePositionY = transform.position.y;
-		movingPositionY = movingOffset * (float)(listLevel);
+		movingPositionY = movingOffset * listLevel;
 		gameObject.name += " " + order.ToString();
 		expandingListManager.AddListItem(this);
 	}

@@ -57,7 +57,7 @@ public class ExpandingListManager : MonoBehaviour
 		baseListItems = new ExpandingListItem[count];
 		for (int i = 0; i < count; i++)
 		{
-			GameObject baseListItemObject = (GameObject)Instantiate(BaseListObjectPrefab);
+			GameObject baseListItemObject = Instantiate(BaseListObjectPrefab);
 			baseListItems[i] = baseListItemObject.GetComponent<ExpandingListItem>();
 			baseListItems[i].Initialize(i, count - i - 1, null, this, topPosition);
 		}

@@ -40,7 +40,7 @@ public class MenuManager : MonoBehaviour {
 		String newMenuName					= menuName.ToString() + "Menu";
 		for (int i = 0; i < MenuPrefabs.Length; i++) {
 			if (MenuPrefabs[i].name.Equals(newMenuName)) {
-				currentMenuObject			= GameObject.Instantiate(MenuPrefabs[i]) as GameObject;
+				currentMenuObject			= GameObject.Instantiate(MenuPrefabs[i]);
 				currentMenuObject.transform.parent = gameObject.transform;
 				_currentMenuType			= menuName;
 				activeMenu					= currentMenuObject.GetComponent<Menu>();

@@ -28,7 +28,7 @@ public class MenuScenarioList : Menu
 		scenarioButtons = new ScenarioButton[scenarios.Length];
 		for (int i = 0; i < scenarios.Length; i++)
 		{
-			GameObject buttonObject = (GameObject)Instantiate(scenarioButtonPrefab);
+			GameObject buttonObject = Instantiate(scenarioButtonPrefab);
 			buttonObject.transform.parent = transform;
 			buttonObject.transform.localPosition = scenarioButtonPrefab.transform.localPosition + Vector3.down * (buttonSpacing * i);
 			scenarioButtons[i] = buttonObject.GetComponent<ScenarioButton>();
