@@ -91,8 +91,7 @@ public class GameLaunchMenu : Menu {
 			if (fontFadeCountdown < 0) {
 				fontFadeCountdown				= 0;
 			}
-			Color color = new Color(1, 1, 1, fontFadeCountdown / fontFadeDuration);
-			fontMaterial.SetColor("_Color", color);
+			fontMaterial.SetColor("_Color", new Color(1, 1, 1, fontFadeCountdown / fontFadeDuration));
 		}
 	}
 }
