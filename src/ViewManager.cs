@@ -44,7 +44,7 @@ public class ViewManager : MonoBehaviour
 
         for (int i = 0; i < viewPrefabs.Length; i++) {
             if (viewPrefabs[i].name.ToLower().Equals(prefabName)) {
-                viewObject = (GameObject) Instantiate(viewPrefabs[i]);
+                viewObject = Instantiate(viewPrefabs[i]);
                 break;
             }
         }
