@@ -45,8 +45,8 @@ public class ScreenFader : MonoBehaviour {
         meshRenderer = transform.GetComponentInChildren<MeshRenderer>();
         // Sizes the quad to fill the view: with orthographicSize 5 on a 1920x1080 screen, height
         // is 10 and width is 10 × 1920 / 1080 ≈ 17.8 world units.
-        float screenHeight = (float)thisCamera.orthographicSize * 2.0f;
-        float screenWidth = screenHeight * (float)Screen.width / (float)Screen.height;
+        float screenHeight = thisCamera.orthographicSize * 2.0f;
+        float screenWidth = screenHeight * Screen.width / Screen.height;
         meshRenderer.transform.localScale = new Vector3(screenWidth, screenHeight, 1.0f);
         // Stays disabled until Fade starts a timed fade, which also keeps Update from ever
         // dividing by a zero duration.
