@@ -231,10 +231,10 @@ namespace UnityEngine
             }
         }
 
-        static void Collect(GameObject go, List<GameObject> list)
+        static void Collect(GameObject go, List<GameObject> tree)
         {
-            list.Add(go);
-            foreach (Transform child in go.transform.children) Collect(child.gameObject, list);
+            tree.Add(go);
+            foreach (Transform child in go.transform.children) Collect(child.gameObject, tree);
         }
     }
 }

@@ -120,15 +120,15 @@ namespace UnityEngine
         }
         internal T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            var list = new List<T>();
-            if (includeInactive || activeInOwnHierarchy) CollectInChildren(this, list, includeInactive);
-            return list.ToArray();
+            var found = new List<T>();
+            if (includeInactive || activeInOwnHierarchy) CollectInChildren(this, found, includeInactive);
+            return found.ToArray();
         }
-        static void CollectInChildren<T>(GameObject go, List<T> list, bool includeInactive)
+        static void CollectInChildren<T>(GameObject go, List<T> found, bool includeInactive)
         {
             if (!includeInactive && !go.activeSelf) return;
-            foreach (Component c in go.components) if (c is T t) list.Add(t);
-            foreach (Transform child in go.tr.children) CollectInChildren(child.gameObject, list, includeInactive);
+            foreach (Component c in go.components) if (c is T t) found.Add(t);
+            foreach (Transform child in go.tr.children) CollectInChildren(child.gameObject, found, includeInactive);
         }
 
         public static GameObject CreatePrimitive(PrimitiveType type)
