@@ -19,7 +19,7 @@ public class BreakMonospaceText : MonoBehaviour {
 		string[] words = text.Split(' ');
 		string parsedText = string.Empty;
 		int charCount = 0;
-		string word = string.Empty;
+		string line = string.Empty;
 
 		for(int i=0; i<words.Length; i++)
 		{
@@ -27,17 +27,17 @@ public class BreakMonospaceText : MonoBehaviour {
 			// 12, so it starts a new line. Words are never split.
 			if(charCount == 0 || charCount + (words[i].Length + 1) <= maxCharactersPerLine)
 			{
-				word += words[i] + " ";
+				line += words[i] + " ";
 				charCount += words[i].Length + 1;
 			}
 			else
 			{
-				parsedText += word + "\n";
-				word = words[i] + " ";
+				parsedText += line + "\n";
+				line = words[i] + " ";
 				charCount = words[i].Length + 1;
 			}
 		}
-		parsedText += word;
+		parsedText += line;
 		GetComponent<TextMesh>().text = parsedText;
 	}
 }

@@ -52,15 +52,15 @@ public class CP_King :ChessPiece {
             int directionSign = (directionXValue < 0) ? -1: 1;
 
             // get the 2 tiles that the king will be using
-            ArrayList kingBoardCoordinatesList = Board.Instance.GetTilesInDirection(boardCoordinates, directionSign, 0, 2, false);
+            ArrayList kingTiles = Board.Instance.GetTilesInDirection(boardCoordinates, directionSign, 0, 2, false);
             bool isAtLeastOneTileThreatened = false;
-            for (int j = 0; j < kingBoardCoordinatesList.Count; j++) {
+            for (int j = 0; j < kingTiles.Count; j++) {
 
                 // for every tile the King will use, see if it is threatened
                 // if so, the Rook must not be used for castling
-                ArrayList inactiveCommandersThatAreThreateningTile = new ArrayList();
-                Tile kingTile = (Tile) kingBoardCoordinatesList[j];
-                if (BattleFSM.Instance.GetInactiveCommander().ThreatensTile(kingTile, ref inactiveCommandersThatAreThreateningTile)) {
+                ArrayList piecesThreateningTile = new ArrayList();
+                Tile kingTile = (Tile) kingTiles[j];
+                if (BattleFSM.Instance.GetInactiveCommander().ThreatensTile(kingTile, ref piecesThreateningTile)) {
                     isAtLeastOneTileThreatened = true;
                 }
             }
